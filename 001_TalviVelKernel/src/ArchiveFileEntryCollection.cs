@@ -1,0 +1,90 @@
+namespace TalviVel.Kernel
+{
+	using System;
+	using System.IO;
+	using TalviVel.Common;
+
+	internal sealed class ArchiveFileEntryCollection : AdaptiveCollectionBase {
+
+		public ArchiveFileEntryCollection()
+		{
+		}
+
+		#region Properties...
+		public ArchiveFileEntry this[int index] 
+		{
+			get { return (ArchiveFileEntry) base[index]; }
+		}
+
+		public ArchiveFileEntry this[string codeBookName] 
+		{
+			get { return (ArchiveFileEntry) base[codeBookName]; }
+		}
+
+		public ArchiveFileEntry Value
+		{
+			get { return (ArchiveFileEntry) base.Value; }
+		}
+		#endregion
+		#region Methods...
+		public void Append(ArchiveFileEntry entry) 
+		{
+			base.BaseAdd(Conversion.AddSlash(entry.OriginalPath) + entry.OriginalName, entry);
+		}
+
+		public override void Remove(int index) 
+		{
+			ArchiveFileEntry entry = null;
+
+			entry = (ArchiveFileEntry) base.PreRemove(index);
+			if (entry != null) 
+			{
+				entry.Dispose();
+			}
+			entry = null;
+		}
+		
+		public override void Remove(string codeBookName) 
+		{
+			ArchiveFileEntry entry = null;
+
+			entry = (ArchiveFileEntry) base.PreRemove(codeBookName);
+			if (entry != null) 
+			{
+				entry.Dispose();
+			}
+			entry = null;
+		}
+		
+		public void WriteContent(BinaryWriter writer)
+		{
+			writer.Write(this.Count);
+			this.MoveFirst();
+
+			while (!this.Eof)
+			{
+				this.Value.Save(writer);
+				this.MoveNext();
+			}
+		}
+
+		public void ReadContent(BinaryReader reader)
+		{
+			ArchiveFileEntry newCodeBook = null;
+			int recordCount = 0;
+			int i = 0;
+
+			this.Clear();
+			GC.Collect();
+	
+			recordCount = reader.ReadInt32();
+			for (i = 0; i < recordCount; i++) 
+			{
+				newCodeBook = new ArchiveFileEntry();
+				newCodeBook.Load(reader);
+				this.Append(newCodeBook);
+			}
+		}
+		#endregion
+	}
+}
