@@ -1,7 +1,7 @@
 namespace TalviVel.Windows.Forms {
 	// Publi Enums...
 
-	public enum LineStyle { NoLine, SingleLine, InsetLine, RaisedLine, ColorLine, InsetColorLine, GradientLine, InsetGradientLine }
+	public enum LineStyle { NoLine, SingleLine, InsetLine, RaisedLine, ColorLine, InsetColorLine, GradientLine, InsetGradientLine, Right, Bottom, Gradient, Solid, Etched, Ridge, DualRaised, Indented, Classic, Office2003LightWeb }
 	/// <summary>
 	/// Public layout options for this library's controls. The values follow declaration order
 	/// starting at 0.
@@ -133,7 +133,7 @@ namespace TalviVel.Windows.Forms {
 	/// This is a separate internal enum and must not be confused with
 	/// System.Drawing.ContentAlignment.
 	/// </summary>
-	internal enum ContentAlignment {
+	internal enum CONTENTALIGNMENT {
 		CA_LEFT = 0,
 		CA_CENTER = 1,
 		CA_RIGHT = 2
