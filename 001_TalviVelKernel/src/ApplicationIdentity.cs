@@ -11,7 +11,6 @@
 using System;
 using System.ComponentModel;
 using System.IO;
-using System.Management;
 using System.Security.Cryptography;
 using System.Runtime.InteropServices;
 using System.Text;

@@ -302,7 +302,19 @@ namespace TalviVel.Kernel
             // The struct size must match what the shell expects, so the marshalled size is passed,
             // not a constant.
             cbFileInfo = (uint)Marshal.SizeOf(info.GetType());
-            returnValue = SHGetFileInfo(fileToUse, FILE_ATTRIBUTE_NORMAL, ref info, cbFileInfo, (uint)flags);
+            // Where the shell cannot be called there is no icon, as when the shell finds none.
+            try
+            {
+                returnValue = SHGetFileInfo(fileToUse, FILE_ATTRIBUTE_NORMAL, ref info, cbFileInfo, (uint)flags);
+            }
+            catch (DllNotFoundException)
+            {
+                returnValue = 0;
+            }
+            catch (EntryPointNotFoundException)
+            {
+                returnValue = 0;
+            }
             if ((returnValue != 0) && (info.hIcon != System.IntPtr.Zero))
             {
                 // Icon.FromHandle does not take ownership, so the handle is not freed when the
