@@ -474,7 +474,7 @@ namespace TalviVel.UI
             {
                 item = FileListView.SelectedItems[0];
                 itemArgs = new DocumentItemEventArgs(item.SubItems[0].Text, item.SubItems[3].Text, false, true);
-                OnOpenFile(itemArgs);
+                OnDeleteEntry(itemArgs);
             }
             item = null;
             itemArgs = null;

@@ -297,8 +297,8 @@ namespace TalviVel.UI
 		}
 		#endregion
 
-		private ApplicationIdentity m_Id;
-		public ApplicationIdentity AppId
+		private TalviVel.Kernel.ApplicationIdentity m_Id;
+		public TalviVel.Kernel.ApplicationIdentity AppId
 		{
 			set
 			{
@@ -318,12 +318,13 @@ namespace TalviVel.UI
 		}
 
 		/// <summary>
-		/// Runs on whatever thread raises the event, so it only sets a flag; the labels are filled
-		/// later on the UI thread in OnPaint.
+		/// Runs on whatever thread raises the event, so it only sets a flag and asks for a repaint;
+		/// the labels are filled later on the UI thread in OnPaint.
 		/// </summary>
 		private void HandleNewIdCreate(object sender, NewIdentityEventArgs e)
 		{
 			m_DoneFlag = true;
+			this.Invalidate();
 		}
 
 		protected override void OnResize(EventArgs e)

@@ -165,6 +165,15 @@ namespace TalviVel.UI
 			this.Refresh();
 			System.Windows.Forms.Application.DoEvents();
 		}
+
+		/// <summary>
+		/// Shows the status and percentage of a progress event, so the control can be hooked
+		/// straight to an operation's Update event.
+		/// </summary>
+		public void HandleStatusEvent(object sender, TalviVel.Common.ProgressEventArgs e)
+		{
+			this.Update(e.Status, e.PercentComplete);
+		}
 		#endregion
 	}
 }

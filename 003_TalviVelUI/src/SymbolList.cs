@@ -259,8 +259,6 @@ namespace TalviVel.UI
 		
 	}
 
-	public delegate void SymbolSelectedEventHandler(object sender, SymbolSelectedEventArgs e);
-
 	public sealed class SymbolSelectedEventArgs : EventArgs
 	{
 		private string m_SelectedCharacter = string.Empty;

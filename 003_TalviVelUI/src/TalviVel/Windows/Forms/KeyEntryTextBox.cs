@@ -1,8 +1,9 @@
 /*
  * A text box that filters typed characters to hexadecimal digits and caps the text at KeySize
  * characters. OnKeyPress appends each accepted digit in uppercase while the text is shorter than
- * KeySize. It marks every other character as handled, except character code 22, and then always
- * passes the event to the base TextBox.
+ * KeySize, and marks it handled so the TextBox does not insert it again. It marks every other
+ * character as handled, except character code 22, and then always passes the event to the base
+ * TextBox.
  */
 namespace TalviVel.Windows.Forms
 {
@@ -86,6 +87,7 @@ namespace TalviVel.Windows.Forms
 					// Abide by the numeric and hex value 
 					this.Text = this.Text + e.KeyChar.ToString().ToUpper()[0];
 				}
+				e.Handled = true;
 			}
 			else
 			{
