@@ -9,75 +9,23 @@ namespace TalviVel.Cryptography
 	/// over the key, the IV, the tag and a block counter. Decryption checks the tag, so data
 	/// under another key or IV does not decrypt. Takes a key and IV of any length (32 and 16 as given).
 	/// </summary>
-	public sealed class AiLevelOneCryptographicDevice : ICryptographicDevice
+	public sealed class AiLevelOneCryptographicDevice : KeyedCryptographicDevice
 	{
 		#region Private field declarations
 		private const int TagLength = 16;
-
-		private byte[] m_Key = null;
-		private byte[] m_IV = null;
 		#endregion
 
-		#region Construction and destruction
+		#region Construction
 		/// <summary>
 		/// Creates a device with a random 32-byte key and 16-byte IV.
 		/// </summary>
-		public AiLevelOneCryptographicDevice()
+		public AiLevelOneCryptographicDevice() : base(32, 16)
 		{
-			m_Key = new byte[32];
-			m_IV = new byte[16];
-			using (RandomNumberGenerator generator = RandomNumberGenerator.Create())
-			{
-				generator.GetBytes(m_Key);
-				generator.GetBytes(m_IV);
-			}
-		}
-
-		/// <summary>
-		/// Clears the key and IV.
-		/// </summary>
-		public void Dispose()
-		{
-			if (m_Key != null)
-			{
-				Array.Clear(m_Key, 0, m_Key.Length);
-			}
-			if (m_IV != null)
-			{
-				Array.Clear(m_IV, 0, m_IV.Length);
-			}
-			m_Key = null;
-			m_IV = null;
-			GC.SuppressFinalize(this);
 		}
 		#endregion
 
 		#region ICryptographicDevice implementation
-		public byte[] Key
-		{
-			get
-			{
-				return (byte[])m_Key.Clone();
-			}
-			set
-			{
-				m_Key = (byte[])value.Clone();
-			}
-		}
-
-		public byte[] IV
-		{
-			get
-			{
-				return (byte[])m_IV.Clone();
-			}
-			set
-			{
-				m_IV = (byte[])value.Clone();
-			}
-		}
-
-		public byte[] Encrypt(byte[] data)
+		public override byte[] Encrypt(byte[] data)
 		{
 			byte[] tag = null;
 			byte[] result = null;
@@ -93,7 +41,7 @@ namespace TalviVel.Cryptography
 		/// <summary>
 		/// Returns null when the data is shorter than a tag or its tag does not match.
 		/// </summary>
-		public byte[] Decrypt(byte[] data)
+		public override byte[] Decrypt(byte[] data)
 		{
 			byte[] tag = null;
 			byte[] result = null;
