@@ -43,7 +43,7 @@ namespace TalviVel.WipeDisk.UI
 		private System.Windows.Forms.Panel TaskPanel;
 		private System.Windows.Forms.Panel StatusPanel;
 		private StatusItemControl DiskWrite3;
-		private StatusUpdateControl SubStatus;
+		private TalviVel.UI.StatusUpdateControl SubStatus;
 		private ElapsedTimeUpdateControl TimeRemaining;
 		private AntiAliasLabel DriveLetter;
 		private AntiAliasLabel VolumeName;
@@ -151,7 +151,7 @@ namespace TalviVel.WipeDisk.UI
 			this.TopPanel = new System.Windows.Forms.Panel();
 			this.StatusPanel = new System.Windows.Forms.Panel();
 			this.TimeRemaining = new TalviVel.WipeDisk.UI.ElapsedTimeUpdateControl();
-			this.SubStatus = new TalviVel.WipeDisk.UI.StatusUpdateControl();
+			this.SubStatus = new TalviVel.UI.StatusUpdateControl();
 			this.BottomPanel.SuspendLayout();
 			this.ButtonPanel.SuspendLayout();
 			this.DriveInfoPanel.SuspendLayout();

@@ -1,0 +1,190 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using TalviVel.Common;
+
+namespace TalviVel.WipeDisk.UI
+{
+	/// <summary>
+	/// One pass over a drive's free space: a worker thread writes the pattern, repeated, into the
+	/// control file "~CS.bin" in the drive's root from its start up to MaxBytes, and a full disk
+	/// ends the pass sooner. Every pass overwrites the same space, since the file of the pass
+	/// before is still there. Update is raised from EndWriteOperation, on the caller's thread.
+	/// </summary>
+	public sealed class DiskWriteOperation : IDisposable
+	{
+		private const int BlockSize = 65536;
+		private byte[] m_Pattern = null;
+		private string m_FileName = string.Empty;
+		private long m_MaxBytes = 0;
+		private long m_Position = 0;
+		private long m_ReportedPosition = -1;
+		private volatile bool m_CancelOperation = false;
+		private Thread m_Worker = null;
+		private Exception m_Error = null;
+
+		public event ProgressEventHandler Update;
+
+		public DiskWriteOperation(TalviVel.Common.DriveInfo drive, byte[] pattern)
+		{
+			m_Pattern = pattern;
+			m_FileName = drive.Name + "~CS.bin";
+			m_MaxBytes = drive.TotalFreeSpace;
+			if(File.Exists(m_FileName))
+			{
+				m_MaxBytes += new FileInfo(m_FileName).Length;
+			}
+		}
+
+		/// <summary>
+		/// Waits for a running pass to stop before the operation goes.
+		/// </summary>
+		public void Dispose()
+		{
+			m_CancelOperation = true;
+			if(m_Worker != null)
+			{
+				m_Worker.Join();
+				m_Worker = null;
+			}
+			m_Pattern = null;
+		}
+
+		#region Public Properties
+		/// <summary>
+		/// The bytes a pass writes at most: the free space plus what the control file holds.
+		/// </summary>
+		public long MaxBytes
+		{
+			get
+			{
+				return m_MaxBytes;
+			}
+		}
+
+		/// <summary>
+		/// The bytes written so far in this pass.
+		/// </summary>
+		public long Position
+		{
+			get
+			{
+				return Interlocked.Read(ref m_Position);
+			}
+		}
+
+		/// <summary>
+		/// Set to true to end the pass after the block being written.
+		/// </summary>
+		public bool CancelOperation
+		{
+			get
+			{
+				return m_CancelOperation;
+			}
+			set
+			{
+				m_CancelOperation = value;
+			}
+		}
+		#endregion
+
+		#region Public Methods
+		public void BeginWriteOperation()
+		{
+			m_Worker = new Thread(new ThreadStart(WritePattern));
+			m_Worker.IsBackground = true;
+			m_Worker.Start();
+		}
+
+		/// <summary>
+		/// Returns when the pass has ended, pumping messages and raising Update meanwhile. It may
+		/// be called again from a handler that runs while it pumps. An error of the pass is thrown
+		/// here.
+		/// </summary>
+		public void EndWriteOperation()
+		{
+			Exception error = null;
+
+			while(m_Worker != null && !m_Worker.Join(50))
+			{
+				RaiseUpdate();
+				Application.DoEvents();
+			}
+			RaiseUpdate();
+
+			error = Interlocked.Exchange(ref m_Error, null);
+			if(error != null)
+			{
+				throw new IOException("Writing " + m_FileName + " failed: " + error.Message, error);
+			}
+		}
+		#endregion
+
+		private void RaiseUpdate()
+		{
+			long position = this.Position;
+
+			if(position != m_ReportedPosition)
+			{
+				m_ReportedPosition = position;
+				if(Update != null)
+				{
+					Update(this, new ProgressEventArgs("Writing " + (position / 1024000).ToString("###,###,###,##0") + " of " +
+						(m_MaxBytes / 1024000).ToString("###,###,###,##0") + " MB", m_MaxBytes > 0 ? (int)(position * 100 / m_MaxBytes) : 100));
+				}
+			}
+		}
+
+		/// <summary>
+		/// The worker: blocks of whole pattern repeats, written unbuffered, then flushed to the
+		/// disk so the pass reaches it before the next one overwrites it.
+		/// </summary>
+		private void WritePattern()
+		{
+			byte[] block = new byte[m_Pattern.Length * Math.Max(1, BlockSize / m_Pattern.Length)];
+			long position = 0;
+			int count = 0;
+			int i = 0;
+
+			for(i = 0; i < block.Length; i++)
+			{
+				block[i] = m_Pattern[i % m_Pattern.Length];
+			}
+
+			try
+			{
+				using(FileStream fs = new FileStream(m_FileName, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None, 1))
+				{
+					try
+					{
+						while(!m_CancelOperation && position < m_MaxBytes)
+						{
+							count = (int)Math.Min(block.Length, m_MaxBytes - position);
+							fs.Write(block, 0, count);
+							position += count;
+							Interlocked.Exchange(ref m_Position, position);
+						}
+					}
+					catch(IOException ex) when (ex.HResult == DiskFull || ex.HResult == HandleDiskFull)
+					{
+						// A full disk ends the pass.
+					}
+					fs.Flush(true);
+				}
+			}
+			catch(Exception ex)
+			{
+				m_Error = ex;
+			}
+		}
+
+		/// <summary>
+		/// HRESULTs of ERROR_DISK_FULL, as Windows gives it, and of ERROR_HANDLE_DISK_FULL, as
+		/// Mono gives it for ENOSPC.
+		/// </summary>
+		private const int DiskFull = unchecked((int)0x80070070);
+		private const int HandleDiskFull = unchecked((int)0x80070027);
+	}
+}
