@@ -24,14 +24,11 @@ namespace TalviVel.Tests
 			public readonly string Path;
 			public readonly ApplicationIdentity Id;
 			public readonly RegistryInterface Registry;
-			readonly string m_Old;
+			readonly WorkDir m_Dir = new WorkDir();
 
 			public UiWorkDir()
 			{
-				Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "tvu" + Guid.NewGuid().ToString("N"));
-				Directory.CreateDirectory(Path);
-				m_Old = Environment.CurrentDirectory;
-				Environment.CurrentDirectory = Path;
+				Path = m_Dir.Path;
 				Id = new ApplicationIdentity();
 				Assert.True(Id.GenerateNewIdentity());
 				Registry = new RegistryInterface(Id, System.IO.Path.Combine(Path, "app"));
@@ -44,8 +41,7 @@ namespace TalviVel.Tests
 			{
 				Registry.Dispose();
 				Id.Dispose();
-				Environment.CurrentDirectory = m_Old;
-				Directory.Delete(Path, true);
+				m_Dir.Dispose();
 			}
 		}
 
