@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
-using System.Windows.Forms;
 using TalviVel.Common;
 
 namespace TalviVel.WipeDisk.UI
@@ -12,19 +10,12 @@ namespace TalviVel.WipeDisk.UI
 	/// ends the pass sooner. Every pass overwrites the same space, since the file of the pass
 	/// before is still there. Update is raised from EndWriteOperation, on the caller's thread.
 	/// </summary>
-	public sealed class DiskWriteOperation : IDisposable
+	public sealed class DiskWriteOperation : FileWriteOperation
 	{
-		private const int BlockSize = 65536;
 		private byte[] m_Pattern = null;
 		private string m_FileName = string.Empty;
 		private long m_MaxBytes = 0;
-		private long m_Position = 0;
-		private long m_ReportedPosition = -1;
 		private volatile bool m_CancelOperation = false;
-		private Thread m_Worker = null;
-		private Exception m_Error = null;
-
-		public event ProgressEventHandler Update;
 
 		public DiskWriteOperation(TalviVel.Common.DriveInfo drive, byte[] pattern)
 		{
@@ -40,14 +31,10 @@ namespace TalviVel.WipeDisk.UI
 		/// <summary>
 		/// Waits for a running pass to stop before the operation goes.
 		/// </summary>
-		public void Dispose()
+		public override void Dispose()
 		{
 			m_CancelOperation = true;
-			if(m_Worker != null)
-			{
-				m_Worker.Join();
-				m_Worker = null;
-			}
+			base.Dispose();
 			m_Pattern = null;
 		}
 
@@ -63,16 +50,6 @@ namespace TalviVel.WipeDisk.UI
 			}
 		}
 
-		/// <summary>
-		/// The bytes written so far in this pass.
-		/// </summary>
-		public long Position
-		{
-			get
-			{
-				return Interlocked.Read(ref m_Position);
-			}
-		}
 
 		/// <summary>
 		/// Set to true to end the pass after the block being written.
@@ -93,9 +70,7 @@ namespace TalviVel.WipeDisk.UI
 		#region Public Methods
 		public void BeginWriteOperation()
 		{
-			m_Worker = new Thread(new ThreadStart(WritePattern));
-			m_Worker.IsBackground = true;
-			m_Worker.Start();
+			BeginWrite();
 		}
 
 		/// <summary>
@@ -105,43 +80,21 @@ namespace TalviVel.WipeDisk.UI
 		/// </summary>
 		public void EndWriteOperation()
 		{
-			Exception error = null;
-
-			while(m_Worker != null && !m_Worker.Join(50))
-			{
-				RaiseUpdate();
-				Application.DoEvents();
-			}
-			RaiseUpdate();
-
-			error = Interlocked.Exchange(ref m_Error, null);
-			if(error != null)
-			{
-				throw new IOException("Writing " + m_FileName + " failed: " + error.Message, error);
-			}
+			EndWrite("Writing " + m_FileName + " failed: ");
 		}
 		#endregion
 
-		private void RaiseUpdate()
+		protected override ProgressEventArgs GetProgress(long position)
 		{
-			long position = this.Position;
-
-			if(position != m_ReportedPosition)
-			{
-				m_ReportedPosition = position;
-				if(Update != null)
-				{
-					Update(this, new ProgressEventArgs("Writing " + (position / 1024000).ToString("###,###,###,##0") + " of " +
-						(m_MaxBytes / 1024000).ToString("###,###,###,##0") + " MB", m_MaxBytes > 0 ? (int)(position * 100 / m_MaxBytes) : 100));
-				}
-			}
+			return new ProgressEventArgs("Writing " + (position / 1024000).ToString("###,###,###,##0") + " of " +
+				(m_MaxBytes / 1024000).ToString("###,###,###,##0") + " MB", m_MaxBytes > 0 ? (int)(position * 100 / m_MaxBytes) : 100);
 		}
 
 		/// <summary>
 		/// The worker: blocks of whole pattern repeats, written unbuffered, then flushed to the
 		/// disk so the pass reaches it before the next one overwrites it.
 		/// </summary>
-		private void WritePattern()
+		protected override void Write()
 		{
 			byte[] block = new byte[m_Pattern.Length * Math.Max(1, BlockSize / m_Pattern.Length)];
 			long position = 0;
@@ -153,30 +106,23 @@ namespace TalviVel.WipeDisk.UI
 				block[i] = m_Pattern[i % m_Pattern.Length];
 			}
 
-			try
+			using(FileStream fs = new FileStream(m_FileName, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None, 1))
 			{
-				using(FileStream fs = new FileStream(m_FileName, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None, 1))
+				try
 				{
-					try
+					while(!m_CancelOperation && position < m_MaxBytes)
 					{
-						while(!m_CancelOperation && position < m_MaxBytes)
-						{
-							count = (int)Math.Min(block.Length, m_MaxBytes - position);
-							fs.Write(block, 0, count);
-							position += count;
-							Interlocked.Exchange(ref m_Position, position);
-						}
+						count = (int)Math.Min(block.Length, m_MaxBytes - position);
+						fs.Write(block, 0, count);
+						position += count;
+						SetPosition(position);
 					}
-					catch(IOException ex) when (ex.HResult == DiskFull || ex.HResult == HandleDiskFull)
-					{
-						// A full disk ends the pass.
-					}
-					fs.Flush(true);
 				}
-			}
-			catch(Exception ex)
-			{
-				m_Error = ex;
+				catch(IOException ex) when (ex.HResult == DiskFull || ex.HResult == HandleDiskFull)
+				{
+					// A full disk ends the pass.
+				}
+				fs.Flush(true);
 			}
 		}
 
