@@ -1,7 +1,7 @@
 /*
  * A fixed-border dialog with no control box that hosts one help panel and sizes itself around it.
  * ShowHelp places the panel at the top-left corner of the client area. It then sets the form's
- * outer size from the panel's size plus the measured title-bar height. Because the panel is added
+ * outer size from the panel's size plus the measured frame height. Because the panel is added
  * to Controls, disposing the form disposes it with the form's other children.
  */
 namespace TalviVel.UI
@@ -97,8 +97,8 @@ namespace TalviVel.UI
 		{
 			int hi = 0;
 
-			// Get the application client area
-			hi = this.RectangleToScreen(this.ClientRectangle).Top - this.Top;
+			// The frame around the client area: title bar and borders
+			hi = this.Height - this.ClientSize.Height;
 
 			return hi;
 		}
