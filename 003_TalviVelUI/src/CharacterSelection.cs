@@ -238,7 +238,6 @@ namespace TalviVel.UI
             // Symbols
             // 
             this.Symbols.AutoScroll = true;
-            this.Symbols.Dock = System.Windows.Forms.DockStyle.Fill;
             this.Symbols.Location = new System.Drawing.Point(0, 0);
             this.Symbols.Name = "Symbols";
             this.Symbols.Size = new System.Drawing.Size(220, 572);
@@ -341,8 +340,8 @@ namespace TalviVel.UI
             // CharacterSelection
             // 
             this.AutoScroll = true;
-            this.Controls.Add(this.SelectedCharPanel);
             this.Controls.Add(this.ContainerPanel);
+            this.Controls.Add(this.SelectedCharPanel);
             this.Controls.Add(this.BottomPanel);
             this.Controls.Add(this.TopPanel);
             this.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
