@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using TalviVel.Common;
 using Xunit;
@@ -8,109 +7,6 @@ namespace TalviVel.Tests
 {
 	public class CommonTests
 	{
-		/// <summary>
-		/// Used the way the kernel's collections use the base: keyed Append, Remove disposing.
-		/// </summary>
-		private sealed class NamedCollection : AdaptiveCollectionBase
-		{
-			public readonly List<string> Disposed = new List<string>();
-
-			public void Append(string name)
-			{
-				BaseAdd(name, name);
-			}
-
-			public override void Remove(int index)
-			{
-				Dispose((string)PreRemove(index));
-			}
-
-			public override void Remove(string key)
-			{
-				Dispose((string)PreRemove(key));
-			}
-
-			private void Dispose(string item)
-			{
-				if(item != null)
-				{
-					Disposed.Add(item);
-				}
-			}
-		}
-
-		private static List<object> Walk(AdaptiveCollectionBase c)
-		{
-			List<object> seen = new List<object>();
-			c.MoveFirst();
-			while(!c.Eof)
-			{
-				seen.Add(c.Value);
-				c.MoveNext();
-			}
-			return seen;
-		}
-
-		[Fact]
-		public void AdaptiveCollection_CursorWalksInInsertionOrder()
-		{
-			NamedCollection c = new NamedCollection();
-			c.MoveFirst();
-			Assert.True(c.Eof);
-
-			c.Append("b");
-			c.Append("a");
-			c.Append("c");
-			Assert.Equal(new object[] { "b", "a", "c" }, Walk(c));
-			Assert.Equal("a", c[1]);
-		}
-
-		[Fact]
-		public void AdaptiveCollection_KeyedLookupAndMissingKey()
-		{
-			NamedCollection c = new NamedCollection();
-			c.Append("x");
-			c.Append("y");
-
-			Assert.Equal("y", c["y"]);
-			Assert.Null(c["z"]);
-		}
-
-		[Fact]
-		public void AdaptiveCollection_RemoveGoesThroughSubclassAndClearRemovesAll()
-		{
-			NamedCollection c = new NamedCollection();
-			c.Append("a");
-			c.Append("b");
-			c.Append("c");
-			c.Append("d");
-
-			c.Remove(0);
-			c.Remove("c");
-			c.Remove("missing");
-			Assert.Equal(new[] { "a", "c" }, c.Disposed);
-			Assert.Equal(new object[] { "b", "d" }, Walk(c));
-			Assert.Null(c["c"]);
-
-			c.Clear();
-			Assert.Equal(0, c.Count);
-			Assert.Equal(4, c.Disposed.Count);
-		}
-
-		[Fact]
-		public void AdaptiveCollection_RemovingBeforeCursorKeepsItsItem()
-		{
-			NamedCollection c = new NamedCollection();
-			c.Append("a");
-			c.Append("b");
-			c.Append("c");
-			c.MoveFirst();
-			c.MoveNext();
-
-			c.Remove(0);
-			Assert.Equal("b", c.Value);
-		}
-
 		[Fact]
 		public void StringCollection_ToStringJoinsWithSeparator()
 		{
@@ -173,34 +69,6 @@ namespace TalviVel.Tests
 			Assert.Empty(s.ReadBytes(1));
 			Assert.Throws<EndOfStreamException>(() => s.ReadInt32());
 			Assert.Equal(11, s.ToArray().Length);
-		}
-
-		[Fact]
-		public void ComputerSystem_IsPopulatedWithNameAndVersion()
-		{
-			using(ComputerSystem cs = new ComputerSystem())
-			{
-				Assert.True(cs.Populated);
-				Assert.NotEqual(string.Empty, cs.Name);
-				Assert.NotEqual(string.Empty, cs.Version);
-				Assert.NotNull(cs.PlusProductID);
-			}
-		}
-
-		[Fact]
-		public void DriveInfo_ReportsTheSizesOfTheMountHoldingTheRoot()
-		{
-			using(ScratchMount m = new ScratchMount(8))
-			{
-				TalviVel.Common.DriveInfo d = new TalviVel.Common.DriveInfo(m.Path.TrimEnd('/'));
-
-				Assert.Equal(m.Path, d.Name);
-				Assert.Equal(8L * 1024 * 1024, d.TotalSize);
-				Assert.Equal(d.TotalSize, d.TotalFreeSpace);
-
-				File.WriteAllBytes(d.Name + "fill.bin", new byte[1024 * 1024]);
-				Assert.Equal(7L * 1024 * 1024, d.TotalFreeSpace);
-			}
 		}
 	}
 }

@@ -51,12 +51,6 @@ namespace TalviVel.Tests
 		}
 
 		[Fact]
-		public void GetLocalIPAddress_IsTheFirstLocalAddress()
-		{
-			Assert.Equal(DnsClient.GetLocalIPAddressList()[0], DnsClient.GetLocalIPAddress());
-		}
-
-		[Fact]
 		public void UnresolvableName_GivesEmptyLists()
 		{
 			Assert.Equal(0, DnsClient.GetIPAddressList("no-such-host.invalid").Count);

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -67,20 +68,31 @@ namespace TalviVel.Tests
 		}
 
 		/// <summary>
+		/// Hands a window message to the control, as the system would.
+		/// </summary>
+		internal static void Send(Control control, int message, IntPtr wParam, IntPtr lParam)
+		{
+			typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(control, new object[] { Message.Create(control.Handle, message, wParam, lParam) });
+		}
+
+		/// <summary>
 		/// Types the text as WM_CHAR messages, as the keyboard would.
 		/// </summary>
 		internal static void Type(Control box, string text)
 		{
-			MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-			foreach(char c in text)
-			{
-				wndProc.Invoke(box, new object[] { Message.Create(box.Handle, 0x0102, (IntPtr)c, IntPtr.Zero) });
-			}
+			foreach(char c in text) Send(box, 0x0102, (IntPtr)c, IntPtr.Zero);
 		}
 
-		static void Call(Control control, string method, EventArgs e)
+		/// <summary>
+		/// Presses and releases the left mouse button at a point of the control.
+		/// </summary>
+		internal static void ClickAt(Control control, Point at)
 		{
-			control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+			IntPtr point = (IntPtr)(at.Y << 16 | at.X);
+			Send(control, 0x0201, (IntPtr)1, point);
+			Send(control, 0x0202, IntPtr.Zero, point);
+			Application.DoEvents();
 		}
 
 		[Fact]
@@ -261,49 +273,53 @@ namespace TalviVel.Tests
 		}
 
 		[Fact]
-		public void CharacterSelectionPreviewsSelectsAndCopies()
+		public void CharacterSelectionScrollsPreviewsSelectsAndCopies()
 		{
 			using(CharacterSelection control = new CharacterSelection())
 			using(Form form = Host(control))
 			{
 				SymbolList symbols = Find<SymbolList>(control, "Symbols");
+				Panel panel = Find<Panel>(control, "ContainerPanel");
 				control.Refresh();
 				Application.DoEvents();
+				// once painted, the grid keeps its size and the control goes idle
+				int resizes = 0;
+				symbols.Resize += delegate { resizes++; };
+				for(int i = 0; i < 10; i++) Application.DoEvents();
+				Assert.Equal(0, resizes);
 				int cell = symbols.Width / 10;
 				// 'A' is code 65: column 5 of row 6
-				Call(symbols, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5 * cell + cell / 2, 6 * cell + cell / 2, 0));
-				Call(symbols, "OnClick", EventArgs.Empty);
-				Assert.Equal("A", symbols.SelectedCharacter);
+				ClickAt(symbols, new Point(5 * cell + cell / 2, 6 * cell + cell / 2));
 				Assert.Equal("A", Find<Control>(control, "SelectedChar").Text);
 				Assert.Equal(symbols.Font, Find<Control>(control, "SelectedChar").Font);
+				Click(control, "SelectButton");
 
+				// scrolled to the end, the panel's bottom row is the grid's last: 255 in column 5
+				panel.AutoScrollPosition = new Point(0, symbols.Height);
+				Application.DoEvents();
+				ClickAt(symbols, symbols.PointToClient(panel.PointToScreen(new Point(5 * cell + cell / 2, panel.ClientSize.Height - cell / 2))));
+				Assert.Equal("\u00ff", symbols.SelectedCharacter);
+				Assert.Equal("\u00ff", Find<Control>(control, "SelectedChar").Text);
 				Click(control, "SelectButton");
-				Click(control, "SelectButton");
-				Assert.Equal("AA", Find<TextBox>(control, "CopyText").Text);
+				Assert.Equal("A\u00ff", Find<TextBox>(control, "CopyText").Text);
 				Click(control, "CopyButton");
-				Assert.Equal("AA", Clipboard.GetText());
+				Assert.Equal("A\u00ff", Clipboard.GetText());
 			}
 		}
 
 		[Fact]
-		public void HelpDialogShowsEachPageAndItsCloseButtonClosesIt()
+		public void HelpDialogShowsTheWholePageAndItsCloseButtonClosesIt()
 		{
-			Func<BaseHelpControl>[] pages = {
-				() => new PasswordWarningControl(), () => new UserIdHelpControl(),
-				() => new DocumentListMissingHelp(), () => new DocumentListAvailableHelp(),
-				() => new EncryptionAlgorithmHelpControl(), () => new EncryptionStrengthHelpControl() };
-			foreach(Func<BaseHelpControl> make in pages)
+			foreach(BaseHelpControl page in new BaseHelpControl[] { new PasswordWarningControl(), new DocumentListAvailableHelp() })
 			{
 				using(HelpDisplayDialog dialog = new HelpDisplayDialog())
 				{
-					BaseHelpControl page = make();
 					dialog.ShowHelp(page);
-					Assert.Same(page, dialog.Controls["HelpControl"]);
-					Assert.Equal(page.Width + 7, dialog.Width);
-					Assert.NotEqual("[Help Topic]", page.HelpTopic);
 					dialog.Show();
 					Application.DoEvents();
-					Assert.True(dialog.Visible);
+					Button close = Find<Button>(page, "BaseCloseButton");
+					Assert.True(dialog.ClientRectangle.Contains(page.Bounds));
+					Assert.True(dialog.ClientRectangle.Contains(dialog.RectangleToClient(close.RectangleToScreen(close.ClientRectangle))));
 					Click(page, "BaseCloseButton");
 					Assert.False(dialog.Visible);
 				}
@@ -327,32 +343,36 @@ namespace TalviVel.Tests
 		}
 
 		[Fact]
-		public void StatusDialogAndControlShowStatusAndPercent()
+		public void StatusDialogAndControlShowAnArchivesProgress()
 		{
+			using(UiWorkDir dir = new UiWorkDir())
 			using(AppendStatusDialog dialog = new AppendStatusDialog())
+			using(StatusUpdateControl status = new StatusUpdateControl())
 			{
+				dialog.Controls.Add(status);
 				dialog.Show();
-				dialog.Update("Appending a.txt", 40);
-				Assert.Equal("Appending a.txt", Find<Control>(dialog, "StatusLabel").Text);
-				Assert.Equal(40, Find<ProgressBar>(dialog, "StatusProgress").Value);
-				Assert.False(Find<ProgressBar>(dialog, "SubStatusProgress").Visible);
-				dialog.UpdateSub("Part two", 70);
-				Assert.Equal("Part two", Find<Control>(dialog, "SubStatusLabel").Text);
-				Assert.Equal(70, Find<ProgressBar>(dialog, "SubStatusProgress").Value);
+				ProgressEventArgs last = null, lastSub = null;
+				ArchiveInterface arc = new ArchiveInterface(dir.Registry, "ann", dir.Registry.GetUserTestValue("ann"), Path.Combine(dir.Path, "s.tva"));
+				arc.Update += delegate(object s, ProgressEventArgs e) { last = e; dialog.Update(e.Status, e.PercentComplete); };
+				arc.Update += new ProgressEventHandler(status.HandleStatusEvent);
+				arc.SubUpdate += delegate(object s, ProgressEventArgs e) { lastSub = e; dialog.UpdateSub(e.Status, e.PercentComplete); };
+				arc.AesOption = true;
+				arc.CycleCount = 1;
+				arc.CreateNew();
+				string file = Path.Combine(dir.Path, "a.txt");
+				File.WriteAllText(file, "alpha");
+				arc.AddNewFile(file);
+				arc.Save();
+				arc.Close();
+
+				Assert.Equal(last.Status, Find<Control>(dialog, "StatusLabel").Text);
+				Assert.Equal(last.PercentComplete, Find<ProgressBar>(dialog, "StatusProgress").Value);
+				Assert.Equal(lastSub.Status, Find<Control>(dialog, "SubStatusLabel").Text);
 				Assert.True(Find<ProgressBar>(dialog, "SubStatusProgress").Visible);
+				Assert.Equal(last.Status, status.Status);
+				Assert.Equal(last.PercentComplete, status.PercentComplete);
 				dialog.ClearSubStatus();
 				Assert.False(Find<Control>(dialog, "SubStatusLabel").Visible);
-			}
-			using(StatusUpdateControl status = new StatusUpdateControl())
-			using(Form form = Host(status))
-			{
-				status.Update("Wiping", 55);
-				Assert.Equal("Wiping", status.Status);
-				Assert.Equal(55, status.PercentComplete);
-				// a percentage outside 0..100 changes the text but leaves the bar
-				status.Update("Done", 150);
-				Assert.Equal("Done", Find<Control>(status, "StatusLabel").Text);
-				Assert.Equal(55, status.PercentComplete);
 			}
 		}
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Text;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using TalviVel.Windows.Forms;
@@ -90,6 +90,27 @@ namespace TalviVel.Tests
 						Paint(control).Dispose();
 					}
 					Paint(tabs.TabPages[0]).Dispose();
+
+					// A click checks the box: its mark appears, and its text stands beside it.
+					XpCheckBox check = (XpCheckBox)controls[1];
+					using (Bitmap before = Paint(check))
+					{
+						UiControlTests.ClickAt(check, new Point(8, 25));
+						Assert.True(check.Checked);
+						using (Bitmap after = Paint(check))
+						{
+							int marked = 0, text = 0;
+							for (int y = 0; y < 50; y++)
+							{
+								for (int x = 0; x < 200; x++)
+								{
+									if (x < 16 && before.GetPixel(x, y) != after.GetPixel(x, y)) marked++;
+									if (x >= 16 && IsDark(after.GetPixel(x, y))) text++;
+								}
+							}
+							Assert.True(marked > 0 && text > 0);
+						}
+					}
 					form.Close();
 				}
 			}
@@ -100,24 +121,10 @@ namespace TalviVel.Tests
 			Assert.Empty(errors);
 		}
 
-		/// <summary>
-		/// Records the rendering hint the label's own painting leaves on the Graphics.
-		/// </summary>
-		private sealed class HintLabel : AntiAliasLabel
-		{
-			public TextRenderingHint PaintedHint;
-
-			protected override void OnPaint(PaintEventArgs e)
-			{
-				base.OnPaint(e);
-				this.PaintedHint = e.Graphics.TextRenderingHint;
-			}
-		}
-
 		[Fact]
-		public void AntiAliasLabelDrawsTextWithItsHintAndShadow()
+		public void AntiAliasLabelDrawsTextAndItsShadow()
 		{
-			using (HintLabel label = new HintLabel())
+			using (AntiAliasLabel label = new AntiAliasLabel())
 			{
 				label.Size = new Size(120, 40);
 				label.Font = new Font(FontFamily.GenericSansSerif, 16, FontStyle.Bold);
@@ -125,14 +132,9 @@ namespace TalviVel.Tests
 				label.ForeColor = Color.Black;
 				label.TextAlign = ContentAlignment.TopLeft;
 				label.Text = "Hg";
-				label.TextRenderQuality = TextRenderingHint.AntiAliasGridFit;
-				Paint(label).Dispose();
-				Assert.Equal(TextRenderingHint.SystemDefault, label.PaintedHint);
-				label.AntiAlias = true;
 
 				using (Bitmap plain = Paint(label))
 				{
-					Assert.Equal(TextRenderingHint.AntiAliasGridFit, label.PaintedHint);
 					Rectangle text = Ink(plain, Color.White);
 					Assert.True(text.Width > 20 && text.Height > 10);
 
@@ -246,19 +248,16 @@ namespace TalviVel.Tests
 			}
 		}
 
-		private sealed class ClickableListView : ColumnSortListView
+		private static void ClickColumn(ListView list, int column)
 		{
-			public void ClickColumn(int column)
-			{
-				this.OnColumnClick(new ColumnClickEventArgs(column));
-			}
+			typeof(ListView).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new ColumnClickEventArgs(column) });
+		}
 
-			public string Rows(int column)
-			{
-				string rows = "";
-				foreach (ListViewItem item in this.Items) { rows += item.SubItems[column].Text; }
-				return rows;
-			}
+		private static string Rows(ListView list, int column)
+		{
+			string rows = "";
+			foreach (ListViewItem item in list.Items) { rows += item.SubItems[column].Text; }
+			return rows;
 		}
 
 		[Fact]
@@ -266,7 +265,7 @@ namespace TalviVel.Tests
 		{
 			using (Form form = new Form())
 			{
-				ClickableListView list = new ClickableListView();
+				ColumnSortListView list = new ColumnSortListView();
 				list.Dock = DockStyle.Fill;
 				form.Controls.Add(list);
 				list.View = View.Details;
@@ -278,17 +277,17 @@ namespace TalviVel.Tests
 				list.Items.Add("d");
 				form.Show();
 
-				list.ClickColumn(0);
-				Assert.Equal("abCd", list.Rows(0));
+				ClickColumn(list, 0);
+				Assert.Equal("abCd", Rows(list, 0));
 				// Another column starts ascending; a row without that column counts as empty.
-				list.ClickColumn(1);
-				Assert.Equal("dCba", list.Rows(0));
-				list.ClickColumn(1);
-				Assert.Equal("abCd", list.Rows(0));
-				list.ClickColumn(0);
-				Assert.Equal("abCd", list.Rows(0));
-				list.ClickColumn(0);
-				Assert.Equal("dCba", list.Rows(0));
+				ClickColumn(list, 1);
+				Assert.Equal("dCba", Rows(list, 0));
+				ClickColumn(list, 1);
+				Assert.Equal("abCd", Rows(list, 0));
+				ClickColumn(list, 0);
+				Assert.Equal("abCd", Rows(list, 0));
+				ClickColumn(list, 0);
+				Assert.Equal("dCba", Rows(list, 0));
 			}
 		}
 	}

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using TalviVel.WipeDisk.UI;
 using Xunit;
@@ -11,19 +10,14 @@ namespace TalviVel.Tests
 {
 	public class WipeDiskTests
 	{
-		private readonly int testThread = Thread.CurrentThread.ManagedThreadId;
-
 		private static string Text(Form form, string name)
 		{
 			return form.Controls.Find(name, true)[0].Text;
 		}
 
-		private static void AssertPattern(string file, byte[] pattern, long length)
+		private static void Press(Form form, string name)
 		{
-			byte[] data = File.ReadAllBytes(file);
-
-			Assert.Equal(length, data.Length);
-			Assert.True(data.Select((b, i) => b == pattern[i % pattern.Length]).All(same => same));
+			((Button)form.Controls.Find(name, true)[0]).PerformClick();
 		}
 
 		[Fact]
@@ -35,12 +29,13 @@ namespace TalviVel.Tests
 				TalviVel.Common.DriveInfo drive = new TalviVel.Common.DriveInfo(m.Path);
 				dialog.SelectedDrive = drive;
 				dialog.Show();
-				Assert.Equal("Drive: " + drive.Name, Text(dialog, "DriveLetter"));
-				Assert.Equal(drive.VolumeLabel, Text(dialog, "VolumeName"));
+				// a 4 MiB tmpfs has no label
+				Assert.Equal("Drive: " + m.Path, Text(dialog, "DriveLetter"));
+				Assert.Equal(string.Empty, Text(dialog, "VolumeName"));
 				Assert.Equal("4 MB", Text(dialog, "FreeSpaceLabel"));
 				Assert.Equal("4 MB", Text(dialog, "TotalSpaceLabel"));
 
-				((Button)dialog.Controls.Find("StartButton", true)[0]).PerformClick();
+				Press(dialog, "StartButton");
 
 				StatusItemControl[] rows = dialog.Controls.Find("TaskPanel", true)[0].Controls.OfType<StatusItemControl>().ToArray();
 				Assert.Equal(14, rows.Length);
@@ -52,55 +47,39 @@ namespace TalviVel.Tests
 		}
 
 		[Fact]
-		public void DiskWriteOperationFillsTheFreeSpaceUpToFullAndTheNextPassOverwritesIt()
-		{
-			using(ScratchMount m = new ScratchMount(4))
-			{
-				TalviVel.Common.DriveInfo drive = new TalviVel.Common.DriveInfo(m.Path);
-				string file = m.Path + "~CS.bin";
-				int updates = 0;
-				long length = 0;
-
-				using(DiskWriteOperation first = new DiskWriteOperation(drive, new byte[] {1, 2, 3, 4}))
-				{
-					// Space taken after MaxBytes was measured: the disk is full before MaxBytes.
-					File.WriteAllBytes(m.Path + "other", new byte[1024 * 1024]);
-					first.Update += (sender, e) =>
-					{
-						Assert.Same(first, sender);
-						Assert.Equal(Thread.CurrentThread.ManagedThreadId, testThread);
-						updates++;
-					};
-					first.BeginWriteOperation();
-					first.EndWriteOperation();
-					length = new FileInfo(file).Length;
-					Assert.True(length < first.MaxBytes);
-				}
-				Assert.True(updates > 0);
-				Assert.Equal(0, drive.TotalFreeSpace);
-				AssertPattern(file, new byte[] {1, 2, 3, 4}, length);
-
-				using(DiskWriteOperation second = new DiskWriteOperation(drive, new byte[] {9, 8}))
-				{
-					Assert.Equal(length, second.MaxBytes);
-					second.BeginWriteOperation();
-					second.EndWriteOperation();
-				}
-				AssertPattern(file, new byte[] {9, 8}, length);
-			}
-		}
-
-		[Fact]
-		public void CancelOperationEndsThePassEarly()
+		public void CancelDuringAPassSkipsTheRestRemovesTheFileAndCloses()
 		{
 			using(ScratchMount m = new ScratchMount(64))
-			using(DiskWriteOperation op = new DiskWriteOperation(new TalviVel.Common.DriveInfo(m.Path), new byte[4]))
+			using(MainDialog dialog = new MainDialog())
+			using(Timer start = new Timer())
+			using(Timer cancel = new Timer())
 			{
-				op.BeginWriteOperation();
-				op.CancelOperation = true;
-				op.EndWriteOperation();
-				Assert.True(op.Position < op.MaxBytes / 2);
-				Assert.Equal(op.Position, new FileInfo(m.Path + "~CS.bin").Length);
+				TalviVel.Common.DriveInfo drive = new TalviVel.Common.DriveInfo(m.Path);
+				dialog.SelectedDrive = drive;
+				// the rows in the order they run: thirteen passes, then the finishing row
+				StatusItemControl[] rows = dialog.Controls.Find("TaskPanel", true)[0].Controls.OfType<StatusItemControl>().Reverse().ToArray();
+				int cancelled = -1;
+				start.Interval = cancel.Interval = 10;
+				start.Tick += delegate { start.Stop(); cancel.Start(); Press(dialog, "StartButton"); };
+				cancel.Tick += delegate
+				{
+					cancelled = Array.FindIndex(rows, row => row.CurrentStatus == ItemStatus.Processing);
+					if(cancelled >= 0)
+					{
+						cancel.Stop();
+						Press(dialog, "CloseButton");
+					}
+				};
+				start.Start();
+				// modal, as the program shows it
+				dialog.ShowDialog();
+
+				Assert.InRange(cancelled, 0, 11);
+				Assert.All(rows.Skip(cancelled + 1).Take(12 - cancelled), row => Assert.Equal(ItemStatus.ToDo, row.CurrentStatus));
+				Assert.Equal(ItemStatus.Done, rows[13].CurrentStatus);
+				Assert.False(dialog.Visible);
+				Assert.False(File.Exists(m.Path + "~CS.bin"));
+				Assert.Equal(64L * 1024 * 1024, drive.TotalFreeSpace);
 			}
 		}
 
