@@ -118,9 +118,13 @@ namespace TalviVel.WipeDisk.UI
 						SetPosition(position);
 					}
 				}
-				catch(IOException ex) when (ex.HResult == DiskFull || ex.HResult == HandleDiskFull)
+				catch(IOException ex)
 				{
-					// A full disk ends the pass.
+					// A full disk ends the pass; any other error is thrown on.
+					if(ex.HResult != DiskFull && ex.HResult != HandleDiskFull)
+					{
+						throw;
+					}
 				}
 				fs.Flush(true);
 			}

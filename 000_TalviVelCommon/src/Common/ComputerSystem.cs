@@ -79,10 +79,16 @@ namespace TalviVel.Common
 			}
 			m_Version = os.Version.ToString();
 			m_BuildNumber = os.Version.Build.ToString();
-			m_CSDVersion = os.ServicePack ?? string.Empty;
+			if(os.ServicePack != null)
+			{
+				m_CSDVersion = os.ServicePack;
+			}
 			m_CSName = Environment.MachineName;
 			m_RegisteredUser = Environment.UserName;
-			m_SystemDirectory = Environment.SystemDirectory ?? string.Empty;
+			if(Environment.SystemDirectory != null)
+			{
+				m_SystemDirectory = Environment.SystemDirectory;
+			}
 			m_WindowsDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
 			if(m_SystemDirectory.Length > 0)
 			{

@@ -42,9 +42,16 @@ namespace TalviVel.Common
 		{
 			get
 			{
+				string label = null;
+
 				if(IsUnix)
 				{
-					return UnixVolumeLabel() ?? string.Empty;
+					label = UnixVolumeLabel();
+					if(label == null)
+					{
+						label = string.Empty;
+					}
+					return label;
 				}
 				return new System.IO.DriveInfo(m_Name).VolumeLabel;
 			}

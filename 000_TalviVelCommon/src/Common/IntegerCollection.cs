@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 
 namespace TalviVel.Common
 {
@@ -9,7 +9,7 @@ namespace TalviVel.Common
 	public class IntegerCollection : IDisposable
 	{
 		#region Fields
-		private List<int> m_Items;
+		private ArrayList m_Items;
 		#endregion
 
 		#region Construction/Destruction
@@ -18,7 +18,7 @@ namespace TalviVel.Common
 		/// </summary>
 		public IntegerCollection(int count, int initialValue)
 		{
-			m_Items = new List<int>(count);
+			m_Items = new ArrayList(count);
 			for(int i = 0; i < count; i++)
 			{
 				m_Items.Add(initialValue);
@@ -54,7 +54,7 @@ namespace TalviVel.Common
 		{
 			get
 			{
-				return m_Items[index];
+				return (int)m_Items[index];
 			}
 			set
 			{

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace TalviVel.Common
 {
@@ -10,7 +9,7 @@ namespace TalviVel.Common
 	public class StringCollection : IEnumerable, IDisposable
 	{
 		#region Fields
-		private List<string> m_Items = new List<string>();
+		private ArrayList m_Items = new ArrayList();
 		#endregion
 
 		#region Construction/Destruction
@@ -50,7 +49,7 @@ namespace TalviVel.Common
 		{
 			get
 			{
-				return m_Items[index];
+				return (string)m_Items[index];
 			}
 		}
 
@@ -83,7 +82,7 @@ namespace TalviVel.Common
 		/// </summary>
 		public string ToString(string separator)
 		{
-			return string.Join(separator, m_Items.ToArray());
+			return string.Join(separator, (string[])m_Items.ToArray(typeof(string)));
 		}
 
 		/// <summary>

@@ -1,5 +1,4 @@
-using System;
-using System.Collections.Generic;
+using System.Collections;
 
 namespace TalviVel.Common
 {
@@ -9,7 +8,7 @@ namespace TalviVel.Common
 	public class UniqueStringCollection : StringCollection
 	{
 		#region Fields
-		private HashSet<string> m_Seen = new HashSet<string>(StringComparer.Ordinal);
+		private Hashtable m_Seen = new Hashtable();
 		#endregion
 
 		#region Public Interface
@@ -20,8 +19,9 @@ namespace TalviVel.Common
 		{
 			foreach(string value in values)
 			{
-				if(m_Seen.Add(value))
+				if(!m_Seen.ContainsKey(value))
 				{
+					m_Seen.Add(value, null);
 					Add(value);
 				}
 			}

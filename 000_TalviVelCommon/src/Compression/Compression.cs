@@ -6,8 +6,15 @@ namespace TalviVel.Compression
 	/// <summary>
 	/// Deflate compression of whole buffers (the framework's DeflateStream).
 	/// </summary>
-	public static class Compression
+	public sealed class Compression
 	{
+		/// <summary>
+		/// Holds only static members.
+		/// </summary>
+		private Compression()
+		{
+		}
+
 		/// <summary>
 		/// Compresses a buffer, which may be empty.
 		/// </summary>

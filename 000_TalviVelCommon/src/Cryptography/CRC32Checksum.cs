@@ -18,7 +18,14 @@ namespace TalviVel.Cryptography
 		/// </summary>
 		public void Update(byte[] buffer, int offset, int count)
 		{
-			m_Crc.Append(new ReadOnlySpan<byte>(buffer, offset, count));
+			byte[] segment = buffer;
+
+			if(offset != 0 || count != buffer.Length)
+			{
+				segment = new byte[count];
+				Array.Copy(buffer, offset, segment, 0, count);
+			}
+			m_Crc.Append(segment);
 		}
 
 		/// <summary>

@@ -7,10 +7,19 @@ namespace TalviVel.Cryptography
 	/// <summary>
 	/// Keys bound to this machine and account.
 	/// </summary>
-	public static class KeyOperations
+	public sealed class KeyOperations
 	{
 		#region Private field declarations
 		private static readonly byte[] LocalSalt = Encoding.ASCII.GetBytes("TalviVel.LocalKey");
+		#endregion
+
+		#region Construction
+		/// <summary>
+		/// Holds only static members.
+		/// </summary>
+		private KeyOperations()
+		{
+		}
 		#endregion
 
 		#region Public methods declarations

@@ -23,7 +23,7 @@ namespace TalviVel.Cryptography
 		private const int PieceLength = KeyLength - 11;
 
 		private static readonly BigInteger PublicExponent = BigInteger.ValueOf(65537);
-		private static readonly Lazy<AsymmetricCipherKeyPair> DefaultKeyPair = new Lazy<AsymmetricCipherKeyPair>(CreateKeyPair);
+		private static readonly AsymmetricCipherKeyPair DefaultKeyPair = CreateKeyPair();
 
 		private RsaKeyParameters m_Public = null;
 		private RsaKeyParameters m_Private = null;
@@ -36,7 +36,7 @@ namespace TalviVel.Cryptography
 		/// </summary>
 		public RsaCryptographicDevice()
 		{
-			SetKeyPair(DefaultKeyPair.Value);
+			SetKeyPair(DefaultKeyPair);
 		}
 
 		/// <summary>
