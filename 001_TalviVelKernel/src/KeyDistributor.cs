@@ -4,8 +4,10 @@ using System.Security.Cryptography;
 namespace TalviVel.Kernel
 {
 	/// <summary>
-	/// Hands the cryptographic engines a key and an IV for each algorithm and cycle, derived from
-	/// one 1024-byte key block, so the same block always gives the same ones.
+	/// Hands the cryptographic engines a key and an IV for each algorithm and cycle from one
+	/// 1024-byte key block: AES takes the block's key and IV for the cycle, RSA the block's key
+	/// pair, and the others keys derived from the block's generic key. The same block always
+	/// gives the same ones.
 	/// </summary>
 	public sealed class KeyDistributor : IDisposable
 	{
@@ -44,8 +46,9 @@ namespace TalviVel.Kernel
 		}
 
 		/// <summary>
-		/// The key of the size the algorithm takes, for a cycle from 1 to 4. For RSA it is the
-		/// block's public key, the same in every cycle.
+		/// The key of the size the algorithm takes, for a cycle from 1 to 4. For AES it is the
+		/// block's AES key of that cycle (FirstAesKey to FourthAesKey); for RSA it is the block's
+		/// public key, the same in every cycle.
 		/// </summary>
 		public byte[] GetKeyForAlgorithm(CryptographicAlgorithm algorithm, int cycle)
 		{
@@ -53,12 +56,17 @@ namespace TalviVel.Kernel
 			{
 				return m_KeyData.RsaPublicKey;
 			}
+			if(algorithm == CryptographicAlgorithm.AES)
+			{
+				return GetAesSlice(cycle, true);
+			}
 			return Derive(algorithm, cycle, 1, GetKeySize(algorithm));
 		}
 
 		/// <summary>
-		/// The IV of the size the algorithm takes, for a cycle from 1 to 4. RSA takes no IV, and
-		/// its device takes the private key in its place.
+		/// The IV of the size the algorithm takes, for a cycle from 1 to 4. For AES it is the
+		/// block's AES IV of that cycle (FirstAesIV to FourthAesIV). RSA takes no IV, and its
+		/// device takes the private key in its place.
 		/// </summary>
 		public byte[] GetIVForAlgorithm(CryptographicAlgorithm algorithm, int cycle)
 		{
@@ -66,7 +74,32 @@ namespace TalviVel.Kernel
 			{
 				return m_KeyData.RsaPrivateKey;
 			}
+			if(algorithm == CryptographicAlgorithm.AES)
+			{
+				return GetAesSlice(cycle, false);
+			}
 			return Derive(algorithm, cycle, 2, GetIVSize(algorithm));
+		}
+
+		/// <summary>
+		/// The block's AES key (FirstAesKey to FourthAesKey) or IV (FirstAesIV to FourthAesIV)
+		/// of a cycle from 1 to 4.
+		/// </summary>
+		private byte[] GetAesSlice(int cycle, bool key)
+		{
+			switch(cycle)
+			{
+				case 1:
+					return key ? m_KeyData.FirstAesKey : m_KeyData.FirstAesIV;
+				case 2:
+					return key ? m_KeyData.SecondAesKey : m_KeyData.SecondAesIV;
+				case 3:
+					return key ? m_KeyData.ThirdAesKey : m_KeyData.ThirdAesIV;
+				case 4:
+					return key ? m_KeyData.FourthAesKey : m_KeyData.FourthAesIV;
+				default:
+					throw new ArgumentOutOfRangeException("cycle");
+			}
 		}
 
 		/// <summary>
@@ -106,8 +139,8 @@ namespace TalviVel.Kernel
 		}
 
 		/// <summary>
-		/// The first length bytes of SHA-512 over the key block, the algorithm, the cycle and
-		/// the purpose (1 for a key, 2 for an IV).
+		/// The first length bytes of SHA-512 over the block's 128-byte generic key, the
+		/// algorithm, the cycle and the purpose (1 for a key, 2 for an IV).
 		/// </summary>
 		private byte[] Derive(CryptographicAlgorithm algorithm, int cycle, int purpose, int length)
 		{
@@ -116,11 +149,7 @@ namespace TalviVel.Kernel
 			byte[]		input		=	null;
 			byte[]		result		=	null;
 
-			block		=	m_KeyData.KeyData;
-			if(block == null)
-			{
-				block	=	new byte[0];
-			}
+			block		=	m_KeyData.GenericKey;
 			input		=	new byte[block.Length + 3];
 			Array.Copy(block, 0, input, 0, block.Length);
 			input[block.Length]		=	(byte)algorithm;
