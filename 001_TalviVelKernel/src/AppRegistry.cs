@@ -12,10 +12,6 @@ namespace TalviVel.Kernel
 	internal sealed class AppRegistry : IDisposable
 	{
 		/// <summary>
-		/// The installation's identity.
-		/// </summary>
-		private ApplicationIdentity			m_Identity;
-		/// <summary>
 		/// Folder that holds the registry file.
 		/// </summary>
 		private string						m_ApplicationPath		=	String.Empty;
@@ -34,11 +30,10 @@ namespace TalviVel.Kernel
 		public event ProgressEventHandler	Update;
 
 		/// <summary>
-		/// Creates an empty registry for the identity, kept under applicationPath.
+		/// Creates an empty registry, kept under applicationPath. The identity id is not used.
 		/// </summary>
 		public AppRegistry(ApplicationIdentity id, string applicationPath)
 		{
-			m_Identity			=	id;
 			m_ApplicationPath	=	applicationPath;
 			m_Users				=	new UserCollection();
 			m_Password			=	new ProtectedStorageUnit();
@@ -59,7 +54,6 @@ namespace TalviVel.Kernel
 			}
 			m_Users				=	null;
 			m_Password			=	null;
-			m_Identity			=	null;
 			GC.SuppressFinalize(this);
 		}
 

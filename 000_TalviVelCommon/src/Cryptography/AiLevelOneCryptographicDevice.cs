@@ -4,10 +4,11 @@ using System.Security.Cryptography;
 namespace TalviVel.Cryptography
 {
 	/// <summary>
-	/// The product's own level one cipher: a 16-byte tag, the keyed SHA-256 hash of the IV and
-	/// the clear text, is followed by the clear text added (XOR) to a stream of SHA-256 blocks
-	/// over the key, the IV, the tag and a block counter. Decryption checks the tag, so data
-	/// under another key or IV does not decrypt. Takes a key and IV of any length (32 and 16 as given).
+	/// A stream cipher made of SHA-256, with its tag as a synthetic IV: a 16-byte tag, the first
+	/// bytes of the HMAC-SHA-256 of the IV and the clear text under the key, is followed by the
+	/// clear text added (XOR) to a stream of SHA-256 blocks over the key, the IV, the tag and a
+	/// block counter. Decryption checks the tag, so data under another key or IV does not
+	/// decrypt. Takes a key and IV of any length (32 and 16 as given).
 	/// </summary>
 	public sealed class AiLevelOneCryptographicDevice : KeyedCryptographicDevice
 	{
