@@ -95,10 +95,8 @@ namespace TalviVel.Kernel
 					return key ? m_KeyData.SecondAesKey : m_KeyData.SecondAesIV;
 				case 3:
 					return key ? m_KeyData.ThirdAesKey : m_KeyData.ThirdAesIV;
-				case 4:
-					return key ? m_KeyData.FourthAesKey : m_KeyData.FourthAesIV;
 				default:
-					throw new ArgumentOutOfRangeException("cycle");
+					return key ? m_KeyData.FourthAesKey : m_KeyData.FourthAesIV;
 			}
 		}
 

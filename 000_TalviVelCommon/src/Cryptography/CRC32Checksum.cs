@@ -18,13 +18,9 @@ namespace TalviVel.Cryptography
 		/// </summary>
 		public void Update(byte[] buffer, int offset, int count)
 		{
-			byte[] segment = buffer;
+			byte[] segment = new byte[count];
 
-			if(offset != 0 || count != buffer.Length)
-			{
-				segment = new byte[count];
-				Array.Copy(buffer, offset, segment, 0, count);
-			}
+			Array.Copy(buffer, offset, segment, 0, count);
 			m_Crc.Append(segment);
 		}
 
