@@ -15,11 +15,6 @@ namespace TalviVel.Tests
 			return form.Controls.Find(name, true)[0].Text;
 		}
 
-		private static void Press(Form form, string name)
-		{
-			((Button)form.Controls.Find(name, true)[0]).PerformClick();
-		}
-
 		[Fact]
 		public void MainDialogShowsTheDriveAndStartRunsEveryPassToDone()
 		{
@@ -35,7 +30,7 @@ namespace TalviVel.Tests
 				Assert.Equal("4 MB", Text(dialog, "FreeSpaceLabel"));
 				Assert.Equal("4 MB", Text(dialog, "TotalSpaceLabel"));
 
-				Press(dialog, "StartButton");
+				UiControlTests.Click(dialog, "StartButton");
 
 				StatusItemControl[] rows = dialog.Controls.Find("TaskPanel", true)[0].Controls.OfType<StatusItemControl>().ToArray();
 				Assert.Equal(14, rows.Length);
@@ -60,14 +55,14 @@ namespace TalviVel.Tests
 				StatusItemControl[] rows = dialog.Controls.Find("TaskPanel", true)[0].Controls.OfType<StatusItemControl>().Reverse().ToArray();
 				int cancelled = -1;
 				start.Interval = cancel.Interval = 10;
-				start.Tick += delegate { start.Stop(); cancel.Start(); Press(dialog, "StartButton"); };
+				start.Tick += delegate { start.Stop(); cancel.Start(); UiControlTests.Click(dialog, "StartButton"); };
 				cancel.Tick += delegate
 				{
 					cancelled = Array.FindIndex(rows, row => row.CurrentStatus == ItemStatus.Processing);
 					if(cancelled >= 0)
 					{
 						cancel.Stop();
-						Press(dialog, "CloseButton");
+						UiControlTests.Click(dialog, "CloseButton");
 					}
 				};
 				start.Start();
