@@ -417,7 +417,18 @@ namespace TalviVel.Kernel
 					retVal								=	true;
 				}
 				catch
-				{}
+				{
+					// The streams and the protected file are closed on this path too.
+					if(stream != null)
+					{
+						stream.Close();
+					}
+					if(appdata != null)
+					{
+						appdata.Dispose();
+					}
+					file.Close();
+				}
 				// The decrypted buffer is zeroed whenever it was produced, whether parsing
 				// succeeded or not.
 				if(buff != null)

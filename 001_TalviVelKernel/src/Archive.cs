@@ -79,6 +79,8 @@ namespace TalviVel.Kernel
 
         public void Dispose()
         {
+            if (m_File != null)
+                m_File.Close();
             if (m_Files != null)
                 m_Files.Dispose();
             m_LoadThread = null;
@@ -291,9 +293,9 @@ namespace TalviVel.Kernel
             m_UserDocument.LastFileTime = DateTime.Now;
             if (m_File != null)
                 m_File.Close();
-            if (File.Exists(m_FileName))
-                File.Delete(m_FileName);
-            m_File = new FileStream(m_FileName, FileMode.CreateNew, FileAccess.Write);
+            // The new archive is written beside the old one, which is replaced only once the new
+            // one is whole.
+            m_File = new FileStream(m_FileName + ".new", FileMode.Create, FileAccess.Write);
             w = new BinaryWriter(m_File);
             w.Write(m_UserId);
             w.Write(m_Id);
@@ -303,6 +305,9 @@ namespace TalviVel.Kernel
             w.Write(bData);
             w.Close();
             m_File.Close();
+            if (File.Exists(m_FileName))
+                File.Delete(m_FileName);
+            File.Move(m_FileName + ".new", m_FileName);
             Array.Clear(bData, 0, bData.Length);
             m_File = new FileStream(m_FileName, FileMode.Open, FileAccess.ReadWrite);
             w = null;
@@ -350,6 +355,9 @@ namespace TalviVel.Kernel
             }
             catch
             {
+                if (fs != null)
+                    fs.Close();
+                throw;
             }
             m_Modified = true;
             f = null;

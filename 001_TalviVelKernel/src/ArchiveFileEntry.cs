@@ -1,6 +1,7 @@
 namespace TalviVel.Kernel
 {
 	using System;
+	using System.Globalization;
 	using System.IO;
 	using System.Windows.Forms;
 	using System.Diagnostics;
@@ -45,6 +46,16 @@ namespace TalviVel.Kernel
 					m_Process.CloseMainWindow();
 					m_Process.Close();
 					m_Process.Dispose();
+				}
+				catch {}
+			}
+
+			// The decrypted copy made for the viewer goes with the entry.
+			if ((m_TempFile != null) && (m_TempFile.Length > 0))
+			{
+				try
+				{
+					File.Delete(m_TempFile);
 				}
 				catch {}
 			}
@@ -146,7 +157,7 @@ namespace TalviVel.Kernel
 			writer.Write(m_OriginalPath);
 			writer.Write(m_OriginalSize);
 
-			writer.Write(m_ActionDate.ToString("MM/dd/yyyy HH:mm:ss"));
+			writer.Write(m_ActionDate.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture));
 
 			// keys
 			writer.Write(m_Keys.FirstAesIV);
@@ -164,7 +175,7 @@ namespace TalviVel.Kernel
 			m_OriginalName = reader.ReadString();
 			m_OriginalPath = reader.ReadString();
 			m_OriginalSize = reader.ReadInt64();
-			m_ActionDate = DateTime.Parse(reader.ReadString());
+			m_ActionDate = DateTime.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 
 			// keys
 			m_Keys.FirstAesIV = reader.ReadBytes(16);
@@ -238,7 +249,14 @@ namespace TalviVel.Kernel
 				writer.Close();
 				fs.Close();
 			} 
-			catch {}
+			catch
+			{
+				if (fs != null)
+				{
+					fs.Close();
+				}
+				throw;
+			}
 			
 			outFile = null;
 			fs = null;
@@ -276,6 +294,11 @@ namespace TalviVel.Kernel
 				}
 				catch (System.IO.IOException)
 				{
+					if (fs != null)
+					{
+						fs.Close();
+					}
+					throw;
 				}
 			}
 

@@ -178,7 +178,11 @@ namespace TalviVel.Kernel
 			} 
 			catch (System.IO.IOException)
 			{
-				temp = null;
+				if (fs != null)
+				{
+					fs.Close();
+				}
+				throw;
 			}
 
 			fs = null;
@@ -208,6 +212,11 @@ namespace TalviVel.Kernel
 			}
 			catch (System.IO.IOException) 
 			{
+				if (fs != null)
+				{
+					fs.Close();
+				}
+				throw;
 			}
 			
 			writer = null;

@@ -242,14 +242,18 @@ namespace TalviVel.Kernel
         }
 
         /// <summary>
-        /// Rewrites the whole block to change one slice; with no block stored, ReadData gives no
-        /// buffer to copy into.
+        /// Rewrites the whole block to change one slice; with no block stored, it starts from an
+        /// all-zero block, as DataExtract reads one.
         /// </summary>
         private void SetData(int position, int length, byte[] data)
         {
             byte[]    workBuffer = null;
 
             workBuffer = m_KeyBlob.ReadData();
+            if (workBuffer == null)
+            {
+                workBuffer = new byte[1024];
+            }
             Array.Copy(data, 0, workBuffer, position, length);
             m_KeyBlob.StoreData(workBuffer);
             Array.Clear(workBuffer, 0, workBuffer.Length);

@@ -67,6 +67,14 @@ namespace TalviVel.Kernel
         [DllImport("user32.dll")]
         private static extern int DestroyIcon(IntPtr hIcon);
 
+        [DllImport("shell32")]
+        private static extern uint ExtractIconEx(
+            string lpszFile,
+            int nIconIndex,
+            IntPtr[] phiconLarge,
+            IntPtr[] phiconSmall,
+            uint nIcons);
+
         [DllImport("kernel32")]
         private static  extern int FormatMessage(
             int dwFlags, 
@@ -185,6 +193,19 @@ namespace TalviVel.Kernel
                     argLoc = appPath.IndexOf("\"", argLoc + 1);
                     appPath = appPath.Substring(0, argLoc + 1);
                 }
+                else
+                {
+                    // An unquoted command is cut before its first switch, e.g. "notepad.exe /p %1"
+                    // becomes "notepad.exe".
+                    foreach (string switchMark in new string[] { " /", " -" })
+                    {
+                        argLoc = appPath.IndexOf(switchMark);
+                        if (argLoc > -1)
+                        {
+                            appPath = appPath.Substring(0, argLoc);
+                        }
+                    }
+                }
                 // Cuts from the last % each time until none is left, dropping placeholders such as
                 // %1.
                 do
@@ -196,7 +217,7 @@ namespace TalviVel.Kernel
                     }
                 }
                 while (argLoc > -1);
-                appPath = appPath.Replace("\"", string.Empty);
+                appPath = appPath.Replace("\"", string.Empty).Trim();
             }
             rootKey = null;
             fileExtension = null;
@@ -205,8 +226,8 @@ namespace TalviVel.Kernel
         }
 
         /// <summary>
-        /// Same parsing as GetRelatedApplication, applied to the DefaultIcon value; any ",index"
-        /// part is kept for the caller.
+        /// The quote and placeholder parsing of GetRelatedApplication, applied to the DefaultIcon
+        /// value; any ",index" part is kept for the caller.
         /// </summary>
         public static string GetRelatedIconStore(string fileName)
         {
@@ -258,8 +279,8 @@ namespace TalviVel.Kernel
         }
 
         /// <summary>
-        /// Gets the icon by the DefaultIcon path or, failing that, the handler program; the caller
-        /// owns the returned icon.
+        /// Gets the icon by the DefaultIcon path, with its ",index" part, or, failing that, the
+        /// handler program; the caller owns the returned icon.
         /// </summary>
         public static Icon GetRelatedIcon(string fileName, bool large)
         {
@@ -271,6 +292,7 @@ namespace TalviVel.Kernel
             int               returnValue    = 0;
             int               iconIndex      = 0;
             int               argLoc         = -1;
+            IntPtr[]          icons          = new IntPtr[1];
             
             fileToUse = GetRelatedIconStore(fileName);
             argLoc = fileToUse.IndexOf(",");
@@ -305,7 +327,23 @@ namespace TalviVel.Kernel
             // Where the shell cannot be called there is no icon, as when the shell finds none.
             try
             {
-                returnValue = SHGetFileInfo(fileToUse, FILE_ATTRIBUTE_NORMAL, ref info, cbFileInfo, (uint)flags);
+                if (argLoc > -1)
+                {
+                    // A registered index picks that icon out of the file.
+                    if (large)
+                    {
+                        returnValue = (int)ExtractIconEx(fileToUse, iconIndex, icons, null, 1);
+                    }
+                    else
+                    {
+                        returnValue = (int)ExtractIconEx(fileToUse, iconIndex, null, icons, 1);
+                    }
+                    info.hIcon = icons[0];
+                }
+                else
+                {
+                    returnValue = SHGetFileInfo(fileToUse, FILE_ATTRIBUTE_NORMAL, ref info, cbFileInfo, (uint)flags);
+                }
             }
             catch (DllNotFoundException)
             {
@@ -317,9 +355,10 @@ namespace TalviVel.Kernel
             }
             if ((returnValue != 0) && (info.hIcon != System.IntPtr.Zero))
             {
-                // Icon.FromHandle does not take ownership, so the handle is not freed when the
-                // Icon is disposed.
-                resultIcon = Icon.FromHandle(info.hIcon);
+                // Icon.FromHandle does not take ownership, so the caller gets a copy and the
+                // shell's handle is destroyed here.
+                resultIcon = (Icon)Icon.FromHandle(info.hIcon).Clone();
+                DestroyIcon(info.hIcon);
             }
             else
             {

@@ -7,6 +7,11 @@ namespace TalviVel.Kernel
 	internal sealed partial class NameGenerator : IDisposable
 	{
 		/// <summary>
+		/// One generator for every name, so names made within the same tick still differ.
+		/// </summary>
+		private static Random m_Random = new Random();
+
+		/// <summary>
 		/// Loads the male, female and last name lists used to build random names.
 		/// </summary>
 		public NameGenerator()
@@ -55,7 +60,7 @@ namespace TalviVel.Kernel
 		/// <returns>String object.</returns>
 		public string GenerateMaleName()
 		{
-			Random r = new Random(Environment.TickCount);
+			Random r = m_Random;
 			string output = string.Empty;
 			int upper = (int)m_MaleFirst.Count;
 			output = m_MaleFirst[(int)r.Next(upper)] + " " + m_MaleFirst[(int)r.Next(upper)] + " ";
@@ -71,7 +76,7 @@ namespace TalviVel.Kernel
 		/// <returns>String object.</returns>
 		public string GenerateFemaleName()
 		{
-			Random r = new Random(Environment.TickCount);
+			Random r = m_Random;
 			string output = string.Empty;
 			int upper = (int)m_FemaleFirst.Count;
 			output = m_FemaleFirst[(int)r.Next(upper)] + " " + m_FemaleFirst[(int)r.Next(upper)] + " ";

@@ -114,7 +114,9 @@ namespace TalviVel.Kernel
 				m_File.Close();
 			}
 			m_File = null;
-			m_Content.Dispose();
+			if (m_Content != null) {
+				m_Content.Dispose();
+			}
 		}
 
 		/// <summary>
@@ -151,6 +153,9 @@ namespace TalviVel.Kernel
 					// clear content
 					Array.Clear(header, 0, header.Length);
 				} catch (IOException) {
+					if (m_File != null) {
+						m_File.Close();
+					}
 					success = false;
 				}
 			}
@@ -200,6 +205,9 @@ namespace TalviVel.Kernel
 				Array.Clear(content, 0, content.Length);
 				content = null;
 			} catch (IOException) {
+				if (m_File != null) {
+					m_File.Close();
+				}
 				success = false;
 			}
             // write backup content if the info is a registry container
@@ -280,6 +288,9 @@ namespace TalviVel.Kernel
 					ourStream.Close();
 					systemStream.Close();
 				} catch (IOException) {
+					if (ourStream != null) {
+						ourStream.Close();
+					}
 					success = false;
 				}
 				ourStream = null;

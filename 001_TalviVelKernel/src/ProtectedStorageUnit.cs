@@ -182,18 +182,21 @@ namespace TalviVel.Kernel
 				// result stays null.
 				if ((intermediateData != null) && (intermediateData.Length > 0))
 				{
-					// If Decrypt returns null, the method returns null without raising an event or
-					// setting a fault.
+					// A null result from Decrypt counts as a cryptographic failure, as in StoreData.
 					decryptedData = m_Crypt.Decrypt(intermediateData);
 					if (decryptedData != null)
 					{
 						// restore the obfuscated data
 						m_Transformer.RestoreData(ref decryptedData);
 
-						// Decompress is called directly, so any exception it throws reaches the
-						// caller and no fault is recorded for it here.
-						originalData = Compression.Compression.Decompress(decryptedData);
+						// DecompressData returns null on failure after setting the fault and
+						// raising DecompressionFailure.
+						originalData = this.DecompressData(decryptedData);
 						Array.Clear(decryptedData, 0, decryptedData.Length);
+					}
+					else
+					{
+						this.OnCryptographicFailure(System.EventArgs.Empty);
 					}
 					Array.Clear(intermediateData, 0, intermediateData.Length);
 				}

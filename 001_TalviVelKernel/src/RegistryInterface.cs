@@ -23,14 +23,17 @@ namespace TalviVel.Kernel
 
 		public void Dispose()
 		{
-			if(m_Registry != null)
+			lock(this)
 			{
-				// Detaches the handler before disposal so the registry no longer holds a reference
-				// to this object.
-				m_Registry.Update -= new ProgressEventHandler(HandleUpdate);
-				m_Registry.Dispose();
+				if(m_Registry != null)
+				{
+					// Detaches the handler before disposal so the registry no longer holds a reference
+					// to this object.
+					m_Registry.Update -= new ProgressEventHandler(HandleUpdate);
+					m_Registry.Dispose();
+				}
+				m_Registry = null;
 			}
-			m_Registry = null;
 			GC.SuppressFinalize(this);
 		}
 
@@ -49,7 +52,10 @@ namespace TalviVel.Kernel
 
 		public void Deinitialize()
 		{
-			m_Registry.Save();
+			lock(this)
+			{
+				m_Registry.Save();
+			}
 		}
 
 		public string[] GetUserList()
@@ -316,8 +322,9 @@ namespace TalviVel.Kernel
 		}
 
 		/// <summary>
-		/// Saves on a new thread and returns at once. SaveRegistry locks the registry object, so
-		/// overlapping checkpoints run one after another.
+		/// Saves on a new thread and returns at once. SaveRegistry takes this object's lock, as
+		/// Deinitialize and Dispose do, so overlapping saves run one after another, and a checkpoint
+		/// that runs after Dispose saves nothing.
 		/// </summary>
 		public void CheckPoint()
 		{
@@ -329,9 +336,12 @@ namespace TalviVel.Kernel
 
 		private void SaveRegistry()
 		{
-			lock(m_Registry)
+			lock(this)
 			{
-				m_Registry.Save();
+				if(m_Registry != null)
+				{
+					m_Registry.Save();
+				}
 			}
 		}
 

@@ -253,7 +253,7 @@ namespace TalviVel.Kernel
 			IVBytes = new byte[16];
 
 			// Marshal key
-			for(j = 0; j < newPassword.Length; j++) 
+			for(j = 0; j < newPassword.Length && j < 32; j++) 
 			{
 				keyBytes[j] = (byte)newPassword[j];
 			}
@@ -310,7 +310,7 @@ namespace TalviVel.Kernel
 
 			// Marshal key
 
-			for(j = 0; j < password.Length; j++) 
+			for(j = 0; j < password.Length && j < 32; j++) 
 			{
 				keyBytes[j] = (byte)password[j];
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using TalviVel.Common;
 using TalviVel.Cryptography;
@@ -217,7 +218,7 @@ namespace TalviVel.Kernel
 			writer.Write(m_DocumentId);
 			writer.Write(m_Path);
 			writer.Write(m_File);
-			writer.Write(m_LastFileTime.ToString("MM/dd/yyyy HH:mm:ss"));
+			writer.Write(m_LastFileTime.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture));
 			byte[] tempData = m_TestValue.ReadData();
 			writer.Write(tempData.Length);
 			writer.Write(tempData);
@@ -249,7 +250,7 @@ namespace TalviVel.Kernel
 			m_DocumentId = reader.ReadString();
 			m_Path = reader.ReadString();
 			m_File = reader.ReadString();
-			m_LastFileTime = DateTime.Parse(reader.ReadString());
+			m_LastFileTime = DateTime.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 
 			// Read crypto data
 			iSize = reader.ReadInt32();

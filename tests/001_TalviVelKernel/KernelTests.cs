@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -136,7 +137,20 @@ namespace TalviVel.Tests
 				Assert.Equal("pop.example.org", again.GetUserPop3Server("ann"));
 				Assert.Equal("lee@example.org", again.GetUserEmail("ann"));
 				Assert.Equal("Ray", again.GetUserLastName("bob"));
+
+				// a password longer than the 32-byte key is checked, and taken for a new user
+				string longPassword = "a pass phrase longer than 32 characters";
+				Assert.False(again.TestLogin("ann", longPassword));
+				again.CreateUser("Cy", "Poe", "cy@example.org", "cy", longPassword);
+				Assert.True(again.TestLogin("cy", longPassword));
+				// checkpoints save in turn with Deinitialize, and one that runs after Dispose saves nothing
+				again.CheckPoint();
+				again.Deinitialize();
+				again.CheckPoint();
 				again.Dispose();
+				RegistryInterface third = NewRegistry(id, path);
+				Assert.True(third.TestLogin("cy", longPassword));
+				third.Dispose();
 			}
 		}
 
@@ -189,12 +203,48 @@ namespace TalviVel.Tests
 		}
 
 		[Fact]
+		public void ArchiveErrorsReachTheCallerAndKeepTheArchive()
+		{
+			using(WorkDir dir = new WorkDir())
+			using(ScratchMount mount = new ScratchMount(1))
+			{
+				ApplicationIdentity id = NewIdentity();
+				RegistryInterface reg = NewRegistry(id, Path.Combine(dir.Path, "app"));
+				reg.CreateUser("Ann", "Lee", "ann@example.org", "ann", "pw");
+				Directory.CreateDirectory(Path.Combine(dir.Path, "sub"));
+				string file = dir.File(Path.Combine("sub", "a.txt"), "alpha");
+				string archive = mount.Path + "box.tva";
+				string docId = MakeArchive(reg, "ann", archive, 1, new[] { file },
+					true, false, false, false, false, false, false);
+				byte[] before = File.ReadAllBytes(archive);
+				ArchiveInterface arc = new ArchiveInterface(reg, "ann", docId);
+				arc.Load();
+
+				// a file that cannot be read is not added in silence
+				Assert.Throws<FileNotFoundException>(() => arc.AddNewFile(Path.Combine(dir.Path, "none.txt")));
+				// nor is a file that cannot be written back where it came from
+				Directory.Delete(Path.Combine(dir.Path, "sub"), true);
+				dir.File("sub", "now a file");
+				Assert.ThrowsAny<IOException>(() => arc.ExtractSelected(new[] { file }));
+				// a save that does not fit on the disk leaves the archive as it was
+				byte[] noise = new byte[2 << 20];
+				new Random(1).NextBytes(noise);
+				File.WriteAllBytes(Path.Combine(dir.Path, "noise.bin"), noise);
+				arc.AddNewFile(Path.Combine(dir.Path, "noise.bin"));
+				Assert.ThrowsAny<IOException>(() => arc.Close());
+				arc.Dispose();
+				Assert.Equal(before, File.ReadAllBytes(archive));
+			}
+		}
+
+		[Fact]
 		public void ViewOpensACopyWithTheRegisteredProgram()
 		{
 			using(WorkDir dir = new WorkDir())
 			{
 				string seen = Path.Combine(dir.Path, "seen.txt");
-				string viewer = dir.File("viewer.sh", "#!/bin/sh\ncp \"$1\" '" + seen + "'\n");
+				// the viewer keeps running a while after it has read its copy
+				string viewer = dir.File("viewer.sh", "#!/bin/sh\necho \"$1\" > '" + seen + ".path'\ncp \"$1\" '" + seen + "'\nsleep 3\n");
 				System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
 				string ext = ".tvk" + Guid.NewGuid().ToString("N").Substring(0, 6);
 				string progId = "TalviVelTest" + ext.Substring(1);
@@ -213,7 +263,13 @@ namespace TalviVel.Tests
 					arc.ViewSelected(new[] { doc });
 					for(int i = 0; i < 100 && !(File.Exists(seen) && new FileInfo(seen).Length == 7); i++) Thread.Sleep(100);
 					Assert.Equal("view me", File.ReadAllText(seen));
+					// closing the archive while the viewer runs removes the decrypted copy
 					arc.Close();
+					Assert.False(File.Exists(File.ReadAllText(seen + ".path").Trim()));
+
+					// an unquoted command is cut before its switches
+					Registry.ClassesRoot.CreateSubKey(progId + "\\shell\\Open\\command").SetValue(string.Empty, viewer + " -n %1");
+					Assert.Equal(viewer, FileShellInfo.GetRelatedApplication(doc));
 				}
 				finally
 				{
@@ -226,42 +282,54 @@ namespace TalviVel.Tests
 		[Fact]
 		public void DocumentsAreListedFoundClearedAndDeleted()
 		{
-			using(WorkDir dir = new WorkDir())
+			// the registry and the archive are written and read back where dates are day-first
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+			try
 			{
-				ApplicationIdentity id = NewIdentity();
-				string path = Path.Combine(dir.Path, "app");
-				RegistryInterface reg = NewRegistry(id, path);
-				reg.CreateUser("Ann", "Lee", "ann@example.org", "ann", "pw");
-				string file = dir.File("a.txt", "alpha");
-				string first = MakeArchive(reg, "ann", Path.Combine(dir.Path, "first.tva"), 2, new[] { file },
-					false, false, false, true, false, false, false);
-				string second = MakeArchive(reg, "ann", Path.Combine(dir.Path, "second.tva"), 1, new[] { file },
-					false, false, false, false, false, true, false);
-				reg.Deinitialize();
-				reg.Dispose();
+				using(WorkDir dir = new WorkDir())
+				{
+					ApplicationIdentity id = NewIdentity();
+					string path = Path.Combine(dir.Path, "app");
+					RegistryInterface reg = NewRegistry(id, path);
+					reg.CreateUser("Ann", "Lee", "ann@example.org", "ann", "pw");
+					string file = dir.File("a.txt", "alpha");
+					string first = MakeArchive(reg, "ann", Path.Combine(dir.Path, "first.tva"), 2, new[] { file },
+						false, false, false, true, false, false, false);
+					string second = MakeArchive(reg, "ann", Path.Combine(dir.Path, "second.tva"), 1, new[] { file },
+						false, false, false, false, false, true, false);
+					reg.Deinitialize();
+					reg.Dispose();
 
-				reg = NewRegistry(id, path);
-				FileInfoEntryCollection docs = reg.GetUserDocumentList("ann");
-				Assert.Equal(2, docs.Count);
-				Assert.Equal("first.tva", docs[0].FileName);
-				Assert.Equal(dir.Path, docs[0].FilePath);
-				Assert.Equal(first, reg.GetUserDocumentId("ann", dir.Path, "FIRST.tva"));
-				Assert.Equal(string.Empty, reg.GetUserDocumentId("ann", dir.Path, "none.tva"));
-				// the document's keys came back with the registry
-				ArchiveInterface arc = new ArchiveInterface(reg, "ann", first);
-				arc.Load();
-				Assert.Equal(1, arc.Files.Count);
-				arc.Close();
+					reg = NewRegistry(id, path);
+					FileInfoEntryCollection docs = reg.GetUserDocumentList("ann");
+					Assert.Equal(2, docs.Count);
+					Assert.Equal("first.tva", docs[0].FileName);
+					Assert.Equal(dir.Path, docs[0].FilePath);
+					Assert.Equal(DateTime.Today.ToString("MM/dd/yyyy"), docs[0].FileDate);
+					Assert.Equal(first, reg.GetUserDocumentId("ann", dir.Path, "FIRST.tva"));
+					Assert.Equal(string.Empty, reg.GetUserDocumentId("ann", dir.Path, "none.tva"));
+					// the document's keys came back with the registry
+					ArchiveInterface arc = new ArchiveInterface(reg, "ann", first);
+					arc.Load();
+					Assert.Equal(1, arc.Files.Count);
+					Assert.Equal(DateTime.Today.ToString("MM/dd/yyyy"), arc.Files[file].FileDate);
+					arc.Close();
 
-				reg.ClearUserHistory("ann");
-				Assert.Equal(2, reg.GetUserDocumentList("ann").Count);
-				File.Delete(Path.Combine(dir.Path, "first.tva"));
-				reg.ClearUserHistory("ann");
-				Assert.Equal(second, reg.GetUserDocumentId("ann", dir.Path, "second.tva"));
-				Assert.Equal(1, reg.GetUserDocumentList("ann").Count);
-				reg.DeleteUserDocument("ann", second);
-				Assert.Equal(0, reg.GetUserDocumentList("ann").Count);
-				reg.Dispose();
+					reg.ClearUserHistory("ann");
+					Assert.Equal(2, reg.GetUserDocumentList("ann").Count);
+					File.Delete(Path.Combine(dir.Path, "first.tva"));
+					reg.ClearUserHistory("ann");
+					Assert.Equal(second, reg.GetUserDocumentId("ann", dir.Path, "second.tva"));
+					Assert.Equal(1, reg.GetUserDocumentList("ann").Count);
+					reg.DeleteUserDocument("ann", second);
+					Assert.Equal(0, reg.GetUserDocumentList("ann").Count);
+					reg.Dispose();
+				}
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
 			}
 		}
 
