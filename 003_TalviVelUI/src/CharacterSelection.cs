@@ -1,10 +1,11 @@
 /*
  * Lets the user browse the characters of an installed font and build up a string to copy. The
  * constructor fills FontList with installed family names, builds the first font directly, and only
- * then wires events. From then on, any change of family, size, bold or italic rebuilds one Font
- * and hands it to Symbols. When Symbols raises SymbolSelected, the chosen character is shown in
- * SelectedChar using that same font. Select appends it to CopyText, and Copy puts CopyText's whole
- * text on the clipboard. Dispose unhooks every handler that AssignEventHandlers attached.
+ * then wires events. From then on, any change of family, size, bold or italic rebuilds one Font,
+ * where the family has that style, and hands it to Symbols. When Symbols raises SymbolSelected,
+ * the chosen character is shown in SelectedChar using that same font. Select appends it to
+ * CopyText, and Copy puts CopyText's whole text on the clipboard. Dispose unhooks every handler
+ * that AssignEventHandlers attached.
  */
 namespace TalviVel.UI
 {
@@ -186,6 +187,11 @@ namespace TalviVel.UI
             // 
             this.SizeValue.Dock = System.Windows.Forms.DockStyle.Left;
             this.SizeValue.Location = new System.Drawing.Point(302, 2);
+            this.SizeValue.Minimum = new System.Decimal(new int[] {
+                                                                    1,
+                                                                    0,
+                                                                    0,
+                                                                    0});
             this.SizeValue.Name = "SizeValue";
             this.SizeValue.Size = new System.Drawing.Size(66, 21);
             this.SizeValue.TabIndex = 3;
@@ -502,8 +508,14 @@ namespace TalviVel.UI
             // get the font name.
             fontName = (string) FontList.Items[FontList.SelectedIndex];
 
-            // set the font on the symbol list.
-            Symbols.Font = new Font(fontName, Convert.ToSingle(SizeValue.Value), fontStyle);
+            // set the font on the symbol list, where the family has the chosen style.
+            using (FontFamily fontFamily = new FontFamily(fontName))
+            {
+                if (fontFamily.IsStyleAvailable(fontStyle))
+                {
+                    Symbols.Font = new Font(fontName, Convert.ToSingle(SizeValue.Value), fontStyle);
+                }
+            }
         }
 
         /// <summary>

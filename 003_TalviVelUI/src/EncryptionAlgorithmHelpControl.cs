@@ -98,6 +98,7 @@ namespace TalviVel.UI
 				p.Start();
 			}
 			catch {}
+			p.Dispose();
 
 			Cursor = System.Windows.Forms.Cursors.Default;
 		}

@@ -16,7 +16,7 @@ namespace TalviVel.UI
 	public sealed class NewApplicationIdentityControl : System.Windows.Forms.UserControl
 	{
 		private System.Windows.Forms.PictureBox IdImage;
-		private bool m_DoneFlag = false;
+		private volatile bool m_DoneFlag = false;
 		private TalviVel.Windows.Forms.AntiAliasLabel TitleLabel;
 		private TalviVel.Windows.Forms.AntiAliasLabel DescriptionLabel;
 		private TalviVel.Windows.Forms.AntiAliasLabel WayTitleLabel;

@@ -227,8 +227,9 @@ namespace TalviVel.UI
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad (e);
-			// The Help button is wired here rather than in the constructor, so each Load event
-			// adds one more handler.
+			// The Help button is wired here rather than in the constructor; a repeated Load event
+			// replaces the handler instead of adding one more.
+			this.PwdHelpButton.Click -= new EventHandler(HandleHelpClick);
 			this.PwdHelpButton.Click += new EventHandler(HandleHelpClick);
 		}
 

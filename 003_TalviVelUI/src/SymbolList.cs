@@ -142,9 +142,13 @@ namespace TalviVel.UI
 			{
 				x = this.m_X / this.m_SquareSize;
 				y = (this.m_Y / this.m_SquareSize) * 10;
-				this.m_Selected += (char) (x + y);
-				this.m_Sel = x + y;
-				this.OnSymbolSelected(new SymbolSelectedEventArgs(this.m_Selected));
+				// The four empty cells after 255 at the end of the last row pick nothing.
+				if(x + y < 256)
+				{
+					this.m_Selected += (char) (x + y);
+					this.m_Sel = x + y;
+					this.OnSymbolSelected(new SymbolSelectedEventArgs(this.m_Selected));
+				}
 			}
 		}
 

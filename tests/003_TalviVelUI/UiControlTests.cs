@@ -304,6 +304,12 @@ namespace TalviVel.Tests
 				Assert.Equal("A\u00ff", Find<TextBox>(control, "CopyText").Text);
 				Click(control, "CopyButton");
 				Assert.Equal("A\u00ff", Clipboard.GetText());
+
+				// the size box stops at the smallest font
+				NumericUpDown size = Find<NumericUpDown>(control, "SizeValue");
+				for(int i = 0; i < 20; i++) size.DownButton();
+				Assert.Equal(size.Value, (decimal)symbols.Font.Size);
+				Assert.True(symbols.Font.Size > 0);
 			}
 		}
 
@@ -389,6 +395,10 @@ namespace TalviVel.Tests
 				box.KeySize = 4;
 				Type(box, "b2c");
 				Assert.Equal("A1FB", box.Text);
+				// Backspace takes back the last digit
+				box.SelectionStart = box.Text.Length;
+				Type(box, "\b");
+				Assert.Equal("A1F", box.Text);
 			}
 		}
 	}

@@ -2,8 +2,8 @@
  * A text box that filters typed characters to hexadecimal digits and caps the text at KeySize
  * characters. OnKeyPress appends each accepted digit in uppercase while the text is shorter than
  * KeySize, and marks it handled so the TextBox does not insert it again. It marks every other
- * character as handled, except character code 22, and then always passes the event to the base
- * TextBox.
+ * character as handled, except Backspace and character code 22, and then always passes the event
+ * to the base TextBox.
  */
 namespace TalviVel.Windows.Forms
 {
@@ -91,9 +91,9 @@ namespace TalviVel.Windows.Forms
 			}
 			else
 			{
-				// Only characters outside the hex ranges reach here, and all of them except code
-				// 22 are blocked.
-				if(e.KeyChar != (char)22)
+				// Only characters outside the hex ranges reach here, and all of them except
+				// Backspace and code 22 are blocked.
+				if(e.KeyChar != (char)22 && e.KeyChar != (char)8)
 					e.Handled = true;
 			}
 
