@@ -48,8 +48,7 @@ namespace TalviVel.Windows.Forms {
 		}
 		
 		/// <summary>
-		/// When themed, only the background is drawn, and base painting and Paint handlers are not
-		/// run.
+		/// When themed, the background is drawn here, then base painting runs the Paint handlers.
 		/// </summary>
 		protected override void OnPaint(PaintEventArgs pe) {
 			
@@ -61,6 +60,7 @@ namespace TalviVel.Windows.Forms {
 
 			// Handle painting of background...
 			this.OnPaintBackground(pe);
+			base.OnPaint(pe);
 		}
 	}
 }

@@ -73,6 +73,11 @@ namespace TalviVel.Windows.Forms
 		public static extern int DrawThemeParentBackground(IntPtr hWnd, IntPtr hdc, ref RECT rect);
 		#endregion
 
+		#region gdi32.dll
+		[DllImport("gdi32.dll")]
+		public static extern bool DeleteObject(IntPtr hObject);
+		#endregion
+
 		#region Helpers
 		public static RECT FromRectangle(Rectangle rectangle)
 		{

@@ -61,6 +61,7 @@ namespace TalviVel.Windows.Forms
 							ControlPaint.DrawStringDisabled(pe.Graphics, this.Text, this.Font, this.BackColor, this.ClientRectangle, sf);
 						}
 					}
+					sf.Dispose();
 				}
 				catch(Exception)
 				{
@@ -71,11 +72,15 @@ namespace TalviVel.Windows.Forms
 			}
 			else
 			{
-				// With styles off, the control's Region is reset to an infinite one before
-				// standard painting.
-				Region r = new Region();
-				r.MakeInfinite();
-				this.Region = r;
+				// With styles off, a Region other than an infinite one is reset to an infinite one
+				// before standard painting; setting it makes the label paint again, so an infinite
+				// one is left as it is.
+				if(this.Region != null && !this.Region.IsInfinite(pe.Graphics))
+				{
+					Region r = new Region();
+					r.MakeInfinite();
+					this.Region = r;
+				}
 				base.OnPaint (pe);
 			}
 		}

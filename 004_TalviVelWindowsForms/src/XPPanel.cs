@@ -42,9 +42,9 @@ namespace TalviVel.Windows.Forms
 				return;
 			}
 
-			// When themed, only the background is painted and base.OnPaint is never called, so no
-			// Paint handlers run.
+			// When themed, the background is painted here, then base.OnPaint runs the Paint handlers.
 			this.OnPaintBackground(pe);
+			base.OnPaint(pe);
 		}
 
 	}

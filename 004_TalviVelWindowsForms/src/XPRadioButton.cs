@@ -146,28 +146,39 @@ namespace TalviVel.Windows.Forms
 							ControlPaint.DrawStringDisabled(pe.Graphics, this.Text, this.Font, this.BackColor, textRect, sf);
 						}
 					}
+					sf.Dispose();
 					if(this.Image != null)
 					{
 						// The image is drawn after the text, so where they overlap the image
 						// covers it.
 						this.PaintImage(pe, (int)state, radioRect);
 					}
-					// If drawing throws, CloseThemeData here is skipped and the theme handle stays
-					// open.
+					// If drawing throws, the catch below closes the theme.
 					mgr.CloseThemeData();
 				}
 				catch(Exception ex)
 				{
-					// Shows the full exception text, then falls back to standard painting.
-					MessageBox.Show(ex.ToString());
+					// Writes the full exception text to the debug output, as a box shown from paint
+					// would make the button paint again and fail again, then falls back to standard
+					// painting.
+					System.Diagnostics.Debug.WriteLine(ex.ToString());
+					if(mgr.HasOpenTheme)
+					{
+						mgr.CloseThemeData();
+					}
 					base.OnPaint(pe);
 				}
 			}
 			else
 			{
-				Region r = new Region();
-				r.MakeInfinite();
-				this.Region = r;
+				// A Region other than an infinite one is reset to an infinite one; setting it makes
+				// the button paint again, so an infinite one is left as it is.
+				if(this.Region != null && !this.Region.IsInfinite(pe.Graphics))
+				{
+					Region r = new Region();
+					r.MakeInfinite();
+					this.Region = r;
+				}
 				base.OnPaint (pe);
 			}
 		}

@@ -103,13 +103,14 @@ namespace TalviVel.Windows.Forms {
 			if (XPApi.DrawThemeBackground (this.themeHandle, hdc, partId, stateId, ref rect, ref clipRect) != 0) {
 				
 				// Something wrong...
+				graphics.ReleaseHdc (hdc);
 				throw new XPThemeException();
 			}
 			
 			// Make sure we don't get trigger happy...
 			GC.KeepAlive(rect);
-			// The HDC is obtained before the native call and released at the end. If the call
-			// fails, the exception is thrown before ReleaseHdc runs.
+			// The HDC is obtained before the native call and released at the end, or before the
+			// exception when the call fails.
 			GC.KeepAlive(clipRect);
 			
 			// Make sure we don't get trigger happy...
@@ -120,8 +121,8 @@ namespace TalviVel.Windows.Forms {
 		}
 
 		/// <summary>
-		/// The caller owns the returned Region. The native region handle is passed to
-		/// Region.FromHrgn and is not deleted here.
+		/// The caller owns the returned Region. Region.FromHrgn copies the native region, whose
+		/// handle is then deleted here.
 		/// </summary>
 		public Region GetThemeBackgroundRegion (Graphics graphics, int partId, int stateId, Rectangle targetRect) {
 			
@@ -141,6 +142,7 @@ namespace TalviVel.Windows.Forms {
 			if (XPApi.GetThemeBackgroundRegion (this.themeHandle, hdc, partId, stateId, ref rect, ref hRegion) != 0) {
 			
 				// Something wrong...
+				graphics.ReleaseHdc (hdc);
 				throw new XPThemeException();
 			}
 			
@@ -153,7 +155,9 @@ namespace TalviVel.Windows.Forms {
 			graphics.ReleaseHdc (hdc);
 			
 			// Return .NET version of the region...
-			return Region.FromHrgn(hRegion);
+			Region region = Region.FromHrgn(hRegion);
+			XPApi.DeleteObject(hRegion);
+			return region;
 		}
 
 		/// <summary>
@@ -198,7 +202,7 @@ namespace TalviVel.Windows.Forms {
 			}
 
 			// Check the return value...
-			if (hr != 0) { throw new XPThemeException(); }
+			if (hr != 0) { graphics.ReleaseHdc (hdc); throw new XPThemeException(); }
 
 			// Make sure we don't get trigger happy...
 			GC.KeepAlive(rect);
@@ -232,7 +236,7 @@ namespace TalviVel.Windows.Forms {
 			// Call the method...
 			int hr = XPApi.DrawThemeText (this.themeHandle, hdc, partId, stateId, text, text.Length, formatFlags, (enabled ? 0 : 1), ref rect);
 			// Any nonzero HRESULT is treated as failure, including other success codes.
-			if (hr != 0) { throw new XPThemeException(); }
+			if (hr != 0) { graphics.ReleaseHdc (hdc); throw new XPThemeException(); }
 
 			// Make sure we don't get trigger happy...
 			GC.KeepAlive(rect);
@@ -261,7 +265,7 @@ namespace TalviVel.Windows.Forms {
 			
 			// Call the method...
 			int hr = XPApi.GetThemeBackgroundContentRect (this.themeHandle, hdc, partId, stateId, ref boundsRect, ref result);
-			if (hr != 0) { throw new XPThemeException(); }
+			if (hr != 0) { graphics.ReleaseHdc (hdc); throw new XPThemeException(); }
 
 			// Make sure we don't get trigger happy...
 			GC.KeepAlive(boundsRect);
@@ -294,7 +298,7 @@ namespace TalviVel.Windows.Forms {
 			
 			// Call the method...
 			int hr = XPApi.GetThemeBackgroundExtent (this.themeHandle, hdc, partId, stateId, ref boundsRect, ref result);
-			if (hr != 0) { throw new XPThemeException(); }
+			if (hr != 0) { graphics.ReleaseHdc (hdc); throw new XPThemeException(); }
 
 			// Make sure we don't get trigger happy...
 			GC.KeepAlive(boundsRect);
@@ -327,7 +331,7 @@ namespace TalviVel.Windows.Forms {
 			
 			// Call the method...
 			int hr = XPApi.GetThemePartSize (this.themeHandle, hdc, partId, stateId, ref boundsRect, (int)size, ref result);
-			if (hr != 0) { throw new XPThemeException(); }
+			if (hr != 0) { graphics.ReleaseHdc (hdc); throw new XPThemeException(); }
 
 			// Make sure we don't get trigger happy...
 			GC.KeepAlive(boundsRect);
@@ -361,8 +365,8 @@ namespace TalviVel.Windows.Forms {
 
 			// Call the method...
 			int hr = XPApi.DrawThemeParentBackground (hWnd, hdc, ref boundsRect);
-			// Any nonzero HRESULT raises an exception before the HDC is released.
-			if (hr != 0) { throw new XPThemeException(); }
+			// Any nonzero HRESULT raises an exception, once the HDC is released.
+			if (hr != 0) { graphics.ReleaseHdc (hdc); throw new XPThemeException(); }
 			
 			// Make sure we don't get trigger happy...
 			GC.KeepAlive(boundsRect);
@@ -391,6 +395,7 @@ namespace TalviVel.Windows.Forms {
 				// sum by 2.5, so it is darker than the average of the two colors. For example, 100
 				// and 255 give 142.
 				g.FillRectangle(gblAdjCaption, clip);			
+				gblAdjCaption.Dispose();
 			}
 		}
 		
@@ -417,6 +422,7 @@ namespace TalviVel.Windows.Forms {
 				// Create new gradient brush...
 				LinearGradientBrush gblAdjCaption = new LinearGradientBrush(rcl, adjInactiveCaption, midColor, LinearGradientMode.ForwardDiagonal);
 				g.FillRectangle(gblAdjCaption, clip);
+				gblAdjCaption.Dispose();
 			}
 		}
 

@@ -153,6 +153,7 @@ namespace TalviVel.Windows.Forms
 							}
 
 						}
+						fmt.Dispose();
 
 						//Draw the image
 						if(this.Image != null)
@@ -171,17 +172,27 @@ namespace TalviVel.Windows.Forms
 				    }
 				    catch (Exception ex)
 				    {
-					    MessageBox.Show(ex.ToString());
+					    // Written to the debug output, as a box shown from paint would make the button
+					    // paint again and fail again; the theme is closed before standard painting.
+					    System.Diagnostics.Debug.WriteLine(ex.ToString());
+					    if (m_Manager.HasOpenTheme)
+					    {
+						    m_Manager.CloseThemeData();
+					    }
 					    base.OnPaint(e);
 				    }
 			    }
 			    else
 			    {
-					// Without a theme, the control's Region is reset to an infinite region before
-					// the standard drawing runs.
-					Region region = new Region();
-					region.MakeInfinite();
-					Region = region;
+					// Without a theme, a Region other than an infinite one is reset to an infinite
+					// region before the standard drawing runs; setting it makes the button paint
+					// again, so an infinite one is left as it is.
+					if (this.Region != null && !this.Region.IsInfinite(e.Graphics))
+					{
+						Region region = new Region();
+						region.MakeInfinite();
+						Region = region;
+					}
 				    base.OnPaint (e);
 			    }
             }
@@ -302,7 +313,7 @@ namespace TalviVel.Windows.Forms
 					break;
 				case ContentAlignment.BottomLeft: 
 					sTmp.Alignment = StringAlignment.Near;
-					sTmp.LineAlignment = StringAlignment.Center;
+					sTmp.LineAlignment = StringAlignment.Far;
 					break;
 				case ContentAlignment.BottomRight: 
 					sTmp.Alignment = StringAlignment.Far;

@@ -167,10 +167,11 @@ namespace TalviVel.Windows.Forms
                     // The image shift is added on top of the check box shift, so text after both a
                     // left box and a left image clears both.
                     if (
+                        Image != null && (
                         ImageAlign == ContentAlignment.BottomLeft
                         || ImageAlign == ContentAlignment.MiddleLeft
                         || ImageAlign == ContentAlignment.TopLeft
-                    ){
+                    )){
                         if (
                             TextAlign == ContentAlignment.BottomLeft
                             || TextAlign == ContentAlignment.MiddleLeft
@@ -181,10 +182,11 @@ namespace TalviVel.Windows.Forms
                         }
                     }
                     if (
+                        Image != null && (
                         ImageAlign == ContentAlignment.BottomRight
                         || ImageAlign == ContentAlignment.MiddleRight
                         || ImageAlign == ContentAlignment.TopRight
-                    ){
+                    )){
                         if (
                             TextAlign == ContentAlignment.BottomRight
                             || TextAlign == ContentAlignment.MiddleRight
@@ -215,6 +217,7 @@ namespace TalviVel.Windows.Forms
                     {
                         if (brush != null) brush.Dispose();
                     }
+                    fmt.Dispose();
 
                     if (this.Image != null)
                     {
@@ -226,15 +229,26 @@ namespace TalviVel.Windows.Forms
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show(ex.ToString());
+                    // Written to the debug output, as a box shown from paint would make the check
+                    // box paint again and fail again; the theme is closed before standard painting.
+                    System.Diagnostics.Debug.WriteLine(ex.ToString());
+                    if (mgr.HasOpenTheme)
+                    {
+                        mgr.CloseThemeData();
+                    }
                     base.OnPaint(pe);
                 }
 			}
 			else
 			{
-				Region r = new Region();
-				r.MakeInfinite();
-				Region = r;
+				// A Region other than an infinite one is reset to an infinite one; setting it makes
+				// the check box paint again, so an infinite one is left as it is.
+				if (this.Region != null && !this.Region.IsInfinite(pe.Graphics))
+				{
+					Region r = new Region();
+					r.MakeInfinite();
+					Region = r;
+				}
 				base.OnPaint (pe);
 			}
 		}
@@ -350,7 +364,7 @@ namespace TalviVel.Windows.Forms
                     break;
                 case ContentAlignment.BottomLeft:
                     strFmt.Alignment = StringAlignment.Near;
-                    strFmt.LineAlignment = StringAlignment.Center;
+                    strFmt.LineAlignment = StringAlignment.Far;
                     break;
                 case ContentAlignment.BottomRight:
                     strFmt.Alignment = StringAlignment.Far;

@@ -153,7 +153,13 @@ namespace TalviVel.Windows.Forms
 				}
 				catch (Exception ex)
 				{
-					MessageBox.Show(ex.ToString());
+					// Written to the debug output, as a box shown from paint would make the group box
+					// paint again and fail again; the theme is closed before standard painting.
+					System.Diagnostics.Debug.WriteLine(ex.ToString());
+					if (mgr.HasOpenTheme)
+					{
+						mgr.CloseThemeData();
+					}
 					base.OnPaint(pe);
 				}
 			}
