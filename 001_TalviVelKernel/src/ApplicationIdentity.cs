@@ -406,9 +406,6 @@ namespace TalviVel.Kernel
 					pe.Status							=	"Awakening Identity...";
 					pe.PercentComplete					=	90;
 					OnUpdate(pe);
-					stream.Close();
-					appdata.Dispose();
-					file.Close();
 					ReadLoadedData(buff);
 
 					pe.Status							=	"Completeing Initialization...";
@@ -417,8 +414,11 @@ namespace TalviVel.Kernel
 					retVal								=	true;
 				}
 				catch
+				{}
+				finally
 				{
-					// The streams and the protected file are closed on this path too.
+					// The streams and the protected file are closed whether decoding succeeded
+					// or not.
 					if(stream != null)
 					{
 						stream.Close();

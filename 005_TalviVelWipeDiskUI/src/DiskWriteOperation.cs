@@ -50,7 +50,6 @@ namespace TalviVel.WipeDisk.UI
 			}
 		}
 
-
 		/// <summary>
 		/// Set to true to end the pass after the block being written.
 		/// </summary>
