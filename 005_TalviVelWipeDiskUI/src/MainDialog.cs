@@ -886,13 +886,13 @@ namespace TalviVel.WipeDisk.UI
 		{
 			FreeSpaceBlockCollection fsb = null;
 			FileStream fs = null;
-			string path = String.Empty;
+			string volume = String.Empty;
 			string destPath = String.Empty;
 			int i = 0;
 			string dName = m_SelectedDrive.Name;
 
 			// Turns a root such as "C:\" into the "C:" volume form passed to DiskIoAssistant.
-			path = dName.Substring(0,1) + ":";
+			volume = dName.Substring(0,1) + ":";
 
 			string[] junkFiles = System.IO.Directory.GetFiles(dName,"SpaceFill*.*");
 			
@@ -901,7 +901,7 @@ namespace TalviVel.WipeDisk.UI
 				System.IO.File.Delete(junk);
 			}
 
-			fsb = DiskIoAssistant.GetFreeSpaceBlocks(path);
+			fsb = DiskIoAssistant.GetFreeSpaceBlocks(volume);
 			fsb.MoveFirst();
 			while(!fsb.Eof)
 			{
@@ -928,7 +928,7 @@ namespace TalviVel.WipeDisk.UI
 					{
 						// A failed move is ignored, and the file stays wherever the file system
 						// placed it.
-						DiskIoAssistant.MoveFile(path,destPath,0L,fsb.Value.StartCluster,1);
+						DiskIoAssistant.MoveFile(volume,destPath,0L,fsb.Value.StartCluster,1);
 					}
 					catch
 					{
