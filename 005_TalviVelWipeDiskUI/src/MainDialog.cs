@@ -720,9 +720,9 @@ namespace TalviVel.WipeDisk.UI
 			RunFreeSpaceFill();
 
 			// 1st pass : zeros
-			byte[] SingleByte = new byte[4];
+			byte[] zeros = new byte[4];
 			// A new byte array is zero-filled, so this pass writes zeros.
-			RunDiskWriteOperation(SingleByte, this.DiskWrite1);
+			RunDiskWriteOperation(zeros, this.DiskWrite1);
 			
 			// 2nd pass : ones
 			RunDiskWriteOperation(new byte[] {255,255,255,255}, this.DiskWrite2);
@@ -758,8 +758,8 @@ namespace TalviVel.WipeDisk.UI
 			RunDiskWriteOperation(new byte[] {255,255,255,255}, this.DiskWrite9);
 			
 			// 13th Pass: 00000000
-			SingleByte = new byte[4];
-			RunDiskWriteOperation(SingleByte, this.DiskWrite10);
+			zeros = new byte[4];
+			RunDiskWriteOperation(zeros, this.DiskWrite10);
 
 			// Reached whether or not passes were skipped by cancelling.
 			this.FinishAndEnd.CurrentStatus = ItemStatus.Processing;
