@@ -857,7 +857,7 @@ namespace TalviVel.WipeDisk.UI
 			System.Security.Cryptography.RSACryptoServiceProvider encprov;
 			System.Security.Cryptography.CspParameters kc;
 			byte[] encrypted = null;
-			byte[] slim = null;
+			byte[] pattern = null;
 
 			kc = new System.Security.Cryptography.CspParameters();
 			kc.KeyContainerName = "Default";
@@ -867,12 +867,12 @@ namespace TalviVel.WipeDisk.UI
 			encprov.Clear();
 			encprov = null;
 
-			slim = new byte[128];
-			System.Array.Copy(encrypted, 0, slim, 0, 128);
+			pattern = new byte[128];
+			System.Array.Copy(encrypted, 0, pattern, 0, 128);
 			// Zeroes the full ciphertext once the 128 bytes are copied out.
 			System.Array.Clear(encrypted, 0, encrypted.Length);
 			encrypted = null;
-			return slim;
+			return pattern;
 		}
 
 		/// <summary>
