@@ -88,17 +88,17 @@ namespace TalviVel.UI
 			// Internet Explorer there makes Start throw.
 			homedir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFiles);
 
-			System.Diagnostics.Process p = new System.Diagnostics.Process();
+			System.Diagnostics.Process browser = new System.Diagnostics.Process();
 			
-			p.StartInfo = new System.Diagnostics.ProcessStartInfo(homedir + "\\Internet Explorer\\iexplore.exe","http://www.taltevex.example/TalviVelHelp/EncryptionAlgorithms.aspx");
+			browser.StartInfo = new System.Diagnostics.ProcessStartInfo(homedir + "\\Internet Explorer\\iexplore.exe","http://www.taltevex.example/TalviVelHelp/EncryptionAlgorithms.aspx");
 			
 			// Any launch failure is swallowed so the wait cursor is still restored below.
 			try
 			{
-				p.Start();
+				browser.Start();
 			}
 			catch {}
-			p.Dispose();
+			browser.Dispose();
 
 			Cursor = System.Windows.Forms.Cursors.Default;
 		}

@@ -197,15 +197,15 @@ namespace TalviVel.UI
 		/// </summary>
 		private void CalculateSquareSizes(Graphics g)
 		{
-			SizeF s = new SizeF();
-			s = g.MeasureString("Z", this.Font);
-			if(s.Width > s.Height)
+			SizeF textSize = new SizeF();
+			textSize = g.MeasureString("Z", this.Font);
+			if(textSize.Width > textSize.Height)
 			{
-				m_SquareSize = (int)s.Width + 8;
+				m_SquareSize = (int)textSize.Width + 8;
 			}
 			else
 			{
-				m_SquareSize = (int)s.Height + 8;
+				m_SquareSize = (int)textSize.Height + 8;
 			}
 			this.Width = m_SquareSize * 10;
 			this.Height = this.m_SquareSize * 26;
@@ -232,16 +232,16 @@ namespace TalviVel.UI
 		private void DrawSquare(Graphics g, int character, int x, int y)
 		{
 			string ch = string.Empty;
-			SizeF s;
+			SizeF textSize;
 			int centerX = 0;
 			int centerY = 0;
 			
 			ch += (char)character;
-			s = g.MeasureString(ch, this.Font);
+			textSize = g.MeasureString(ch, this.Font);
 			
 			// Centres the glyph in the cell. A glyph wider than the cell gives a negative offset.
-			centerX = (this.m_SquareSize - (int)s.Width) / 2;
-			centerY = (this.m_SquareSize - (int)s.Height) / 2;
+			centerX = (this.m_SquareSize - (int)textSize.Width) / 2;
+			centerY = (this.m_SquareSize - (int)textSize.Height) / 2;
 
 			g.DrawRectangle(SystemPens.WindowText, x, y, this.m_SquareSize, this.m_SquareSize);
 			// Only the cell whose code equals m_Sel is highlighted. Before the first press m_Sel
@@ -249,12 +249,12 @@ namespace TalviVel.UI
 			if(m_Sel == -1 || m_Sel != character)
 			{
 				g.FillRectangle(SystemBrushes.Window, x+1, y+1, this.m_SquareSize-2, this.m_SquareSize-2);
-				g.DrawString(ch, this.Font, SystemBrushes.WindowText, new Rectangle(x + centerX, y + centerY, (int)s.Width, (int)s.Height));
+				g.DrawString(ch, this.Font, SystemBrushes.WindowText, new Rectangle(x + centerX, y + centerY, (int)textSize.Width, (int)textSize.Height));
 			}
 			else
 			{
 				g.FillRectangle(SystemBrushes.Highlight, x+1, y+1, this.m_SquareSize-2, this.m_SquareSize-2);
-				g.DrawString(ch, this.Font, SystemBrushes.HighlightText, new Rectangle(x + centerX, y + centerY, (int)s.Width, (int)s.Height));
+				g.DrawString(ch, this.Font, SystemBrushes.HighlightText, new Rectangle(x + centerX, y + centerY, (int)textSize.Width, (int)textSize.Height));
 			}
 
 			ch = null;
