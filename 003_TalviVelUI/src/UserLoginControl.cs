@@ -208,8 +208,8 @@ namespace TalviVel.UI
 		{
 			base.OnLoad(e);
 
-			this.UserIdHelpButton.Click += new EventHandler(HandleUserEllipseClick);
-			this.PasswordHelpButton.Click += new EventHandler(HandlePwdEllipseClick);
+			this.UserIdHelpButton.Click += new EventHandler(HandleUserIdHelpClick);
+			this.PasswordHelpButton.Click += new EventHandler(HandlePasswordHelpClick);
 
 			this.UserIdText.KeyPress += new KeyPressEventHandler(HandleUserIdKeyPress);
 			this.PasswordText.KeyPress += new KeyPressEventHandler(HandlePasswordKeyPress);
@@ -255,7 +255,7 @@ namespace TalviVel.UI
 				ReturnPressed( this, e );
 		}
 
-		private void HandleUserEllipseClick(object sender, EventArgs e)
+		private void HandleUserIdHelpClick(object sender, EventArgs e)
 		{
 			HelpDisplayDialog dialog = null;
             Cursor = Cursors.WaitCursor;
@@ -268,7 +268,7 @@ namespace TalviVel.UI
 		}
 
 
-		private void HandlePwdEllipseClick(object sender, EventArgs e)
+		private void HandlePasswordHelpClick(object sender, EventArgs e)
 		{
 			HelpDisplayDialog dialog = null;
             Cursor = Cursors.WaitCursor;
