@@ -2,7 +2,7 @@ namespace TalviVel.Windows.Forms {
     /// <summary>
     /// Same values as the left-edge variant; keep them in step.
     /// </summary>
-    internal enum TOBTABITEMRIGHTEDGE_STATES {
+    internal enum TOPTABITEMRIGHTEDGE_STATES {
         TTIRES_NORMAL = 1,
         TTIRES_HOT = 2,
         TTIRES_SELECTED = 3,

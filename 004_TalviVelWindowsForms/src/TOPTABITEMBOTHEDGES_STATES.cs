@@ -2,7 +2,7 @@ namespace TalviVel.Windows.Forms {
     /// <summary>
     /// Numbering matches the other tab-item enums: selected 3, disabled 4, focused 5.
     /// </summary>
-    internal enum TOBTABITEMBOTHEDGES_STATES {
+    internal enum TOPTABITEMBOTHEDGES_STATES {
         TTIBES_NORMAL = 1,
         TTIBES_HOT = 2,
         TTIBES_SELECTED = 3,
