@@ -1,8 +1,8 @@
 namespace TalviVel.Windows.Forms {
     /// <summary>
-    /// Shares its member name with the horizontal track enum, but it is a separate type.
+    /// Single state for the vertical track, numbered 1 like the horizontal one.
     /// </summary>
     internal enum TRACKVERT_STATES {
-        TRS_NORMAL = 1
+        TRVS_NORMAL = 1
     }
 }

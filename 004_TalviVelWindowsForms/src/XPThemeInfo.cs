@@ -260,11 +260,8 @@ namespace TalviVel.Windows.Forms {
 		EBHP_HOT = 2,
 		EBHP_PRESSED = 3,
 		EBHP_SELECTEDNORMAL = 4,
-		/// <summary>
-		/// The spelling is kept as written, and only the value 5 matters to the native call.
-		/// </summary>
-		EBHP_SELECFTEDHOT = 5,
-		EBHP_SELECTEDHOTPRESSED = 6
+		EBHP_SELECTEDHOT = 5,
+		EBHP_SELECTEDPRESSED = 6
 	}
 
 	internal enum HEADERSORTARROW_STATES {
@@ -395,11 +392,8 @@ namespace TalviVel.Windows.Forms {
 
 	internal enum NORMALGROUPCOLLAPSE_STATES {
 		EBNGC_NORMAL = 1,
-		/// <summary>
-		/// The spellings differ from EBNGC_NORMAL, but the values run 1 to 3 in order.
-		/// </summary>
-		EBGNC_HOT = 2,
-		EBGNC_PRESSED = 3
+		EBNGC_HOT = 2,
+		EBNGC_PRESSED = 3
 	}
 
 	internal enum NORMALGROUPEXPAND_STATES {
