@@ -93,10 +93,10 @@ namespace TalviVel.Windows.Forms
 
 					// The glyph takes the theme's draw size for this state and is placed by
 					// CheckAlign inside the client area.
-					Rectangle radioRect = GetBackgroundRectangle(mgr.GetThemePartSize(pe.Graphics, (int)VISUALSTYLEELEMENT.BUTTON.RADIOBUTTON, (int)state, this.ClientRectangle, ThemeSize.TS_DRAW));
-					mgr.DrawThemeBackground(pe.Graphics, (int)VISUALSTYLEELEMENT.BUTTON.RADIOBUTTON, (int)state, radioRect, pe.ClipRectangle);
+					Rectangle radioRect = GetBackgroundRectangle(mgr.GetThemePartSize(pe.Graphics, (int)BUTTON_PARTS.BP_RADIOBUTTON, (int)state, this.ClientRectangle, ThemeSize.TS_DRAW));
+					mgr.DrawThemeBackground(pe.Graphics, (int)BUTTON_PARTS.BP_RADIOBUTTON, (int)state, radioRect, pe.ClipRectangle);
 					
-					Rectangle textRect = mgr.GetThemeBackgroundContentRect(pe.Graphics, (int)VISUALSTYLEELEMENT.BUTTON.RADIOBUTTON, (int)state, this.ClientRectangle);
+					Rectangle textRect = mgr.GetThemeBackgroundContentRect(pe.Graphics, (int)BUTTON_PARTS.BP_RADIOBUTTON, (int)state, this.ClientRectangle);
 					// Text is pushed past the glyph only when glyph and text sit on the same side;
 					// for example a 13-pixel glyph at X 0 moves left text to X 14.
 					if (this.CheckAlign == ContentAlignment.BottomLeft || this.CheckAlign == ContentAlignment.MiddleLeft || this.CheckAlign == ContentAlignment.TopLeft)
@@ -189,7 +189,7 @@ namespace TalviVel.Windows.Forms
 		/// </summary>
 		private void PaintImage(PaintEventArgs pe, int state, Rectangle target)
 		{
-			Rectangle imageArea = mgr.GetThemeBackgroundContentRect(pe.Graphics, (int)VISUALSTYLEELEMENT.BUTTON.RADIOBUTTON, state, this.ClientRectangle);
+			Rectangle imageArea = mgr.GetThemeBackgroundContentRect(pe.Graphics, (int)BUTTON_PARTS.BP_RADIOBUTTON, state, this.ClientRectangle);
 			switch(this.ImageAlign)
 			{
 				case ContentAlignment.TopLeft:
