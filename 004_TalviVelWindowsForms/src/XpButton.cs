@@ -93,8 +93,8 @@ namespace TalviVel.Windows.Forms
 						m_Manager.OpenThemeData("BUTTON");
 						// The face and the content rectangle use the same part id and state, so
 						// the text area always lies inside the border the theme drew.
-						m_Manager.DrawThemeBackground(e.Graphics,1,(int)state,base.ClientRectangle,e.ClipRectangle);
-						rect = m_Manager.GetThemeBackgroundContentRect(e.Graphics,1,(int)state,base.ClientRectangle);
+						m_Manager.DrawThemeBackground(e.Graphics,(int)BUTTON_PARTS.BP_PUSHBUTTON,(int)state,base.ClientRectangle,e.ClipRectangle);
+						rect = m_Manager.GetThemeBackgroundContentRect(e.Graphics,(int)BUTTON_PARTS.BP_PUSHBUTTON,(int)state,base.ClientRectangle);
 						// rect2 keeps the content rectangle before any press or image shift, so
 						// the focus rectangle stays still while the text moves.
 						rect2 = rect;
@@ -258,7 +258,7 @@ namespace TalviVel.Windows.Forms
             {
 			    // The image is placed inside the theme content rectangle at its natural size. For
 			    // MiddleCenter with content 100 wide and an image 16 wide, X = Left + 42.
-			    Rectangle rect = m_Manager.GetThemeBackgroundContentRect(pe.Graphics, 1, state, ClientRectangle);
+			    Rectangle rect = m_Manager.GetThemeBackgroundContentRect(pe.Graphics, (int)BUTTON_PARTS.BP_PUSHBUTTON, state, ClientRectangle);
 
 			    switch(ImageAlign)
 			    {

@@ -123,14 +123,14 @@ namespace TalviVel.Windows.Forms
                     // area around the box matches the parent.
                     mgr.DrawThemeParentBackground(pe.Graphics, base.ClientRectangle);
 
-                    // Part 3 is measured at its drawn size and placed by CheckAlign. The box keeps
-                    // its theme size and is not stretched to the client area.
-                    Rectangle backgroundRectangle = GetBackgroundRectangle(mgr.GetThemePartSize(pe.Graphics, 3, (int)state, base.ClientRectangle, ThemeSize.TS_DRAW));
+                    // The check box part is measured at its drawn size and placed by CheckAlign. The
+                    // box keeps its theme size and is not stretched to the client area.
+                    Rectangle backgroundRectangle = GetBackgroundRectangle(mgr.GetThemePartSize(pe.Graphics, (int)BUTTON_PARTS.BP_CHECKBOX, (int)state, base.ClientRectangle, ThemeSize.TS_DRAW));
 
-                    mgr.DrawThemeBackground(pe.Graphics, 3, (int)state, backgroundRectangle, pe.ClipRectangle);
+                    mgr.DrawThemeBackground(pe.Graphics, (int)BUTTON_PARTS.BP_CHECKBOX, (int)state, backgroundRectangle, pe.ClipRectangle);
                     // The text rectangle starts as the full content area. The steps below move it
                     // off the box and off the image.
-                    Rectangle  rect = mgr.GetThemeBackgroundContentRect(pe.Graphics, 3, (int)state, base.ClientRectangle);
+                    Rectangle  rect = mgr.GetThemeBackgroundContentRect(pe.Graphics, (int)BUTTON_PARTS.BP_CHECKBOX, (int)state, base.ClientRectangle);
 
                     if (
                         CheckAlign == ContentAlignment.BottomLeft
@@ -257,7 +257,7 @@ namespace TalviVel.Windows.Forms
         {
             // The image is aligned inside the content area as for the button. It then steps past
             // the check box when both share a side.
-            Rectangle rect = mgr.GetThemeBackgroundContentRect(pe.Graphics, 3, state, base.ClientRectangle);
+            Rectangle rect = mgr.GetThemeBackgroundContentRect(pe.Graphics, (int)BUTTON_PARTS.BP_CHECKBOX, state, base.ClientRectangle);
 
             switch (ImageAlign)
             {

@@ -121,17 +121,17 @@ namespace TalviVel.Windows.Forms
 
                     if (!rTopLeft.IsEmpty)
                     {
-                        // Part 4 is drawn over the full frame rectangle but clipped to one region,
-                        // so separate calls join into one frame around the caption gap.
-                        mgr.DrawThemeBackground(pe.Graphics, 4, (int)state, rect, rTopLeft);
+                        // The group box part is drawn over the full frame rectangle but clipped to one
+                        // region, so separate calls join into one frame around the caption gap.
+                        mgr.DrawThemeBackground(pe.Graphics, (int)BUTTON_PARTS.BP_GROUPBOX, (int)state, rect, rTopLeft);
                     }
                     if (!rTopRight.IsEmpty)
                     {
-                        mgr.DrawThemeBackground(pe.Graphics, 4, (int)state, rect, rTopRight);
+                        mgr.DrawThemeBackground(pe.Graphics, (int)BUTTON_PARTS.BP_GROUPBOX, (int)state, rect, rTopRight);
                     }
                     if (!rBottom.IsEmpty)
                     {
-                        mgr.DrawThemeBackground(pe.Graphics, 4, (int)state, rect, rBottom);
+                        mgr.DrawThemeBackground(pe.Graphics, (int)BUTTON_PARTS.BP_GROUPBOX, (int)state, rect, rBottom);
                     }
 
 
