@@ -77,9 +77,9 @@ namespace TalviVel.Windows.Forms
 				// one is left as it is.
 				if(this.Region != null && !this.Region.IsInfinite(pe.Graphics))
 				{
-					Region r = new Region();
-					r.MakeInfinite();
-					this.Region = r;
+					Region region = new Region();
+					region.MakeInfinite();
+					this.Region = region;
 				}
 				base.OnPaint (pe);
 			}

@@ -77,7 +77,7 @@ namespace TalviVel.Windows.Forms
 		{
 			PushButtonStates state = PushButtonStates.Normal;
             Rectangle rect, rect2;
-            Image m_Img = this.Image;
+            Image image = this.Image;
 			
             try
             {
@@ -111,7 +111,7 @@ namespace TalviVel.Windows.Forms
 							// When the image and the text are both left aligned, the text starts
 							// past the image plus a 1px gap. A 16px image moves X from 4 to 21.
 							if (
-								m_Img != null && (
+								image != null && (
 								ImageAlign == ContentAlignment.BottomLeft
 								|| ImageAlign == ContentAlignment.MiddleLeft
 								|| ImageAlign == ContentAlignment.TopLeft
@@ -122,13 +122,13 @@ namespace TalviVel.Windows.Forms
 									|| this.TextAlign == ContentAlignment.TopLeft
 								)
 								{
-									rect.X += m_Img.Width + 1;
+									rect.X += image.Width + 1;
 								}
 							}
 							// When both are right aligned, the text is pulled left by the image
 							// width plus 1px, which mirrors the left case.
 							if (
-								m_Img != null && (
+								image != null && (
 								ImageAlign == ContentAlignment.BottomRight
 								|| ImageAlign == ContentAlignment.MiddleRight
 								|| ImageAlign == ContentAlignment.TopRight
@@ -139,7 +139,7 @@ namespace TalviVel.Windows.Forms
 									|| this.TextAlign == ContentAlignment.TopRight
 								)
 								{
-									rect.X -= m_Img.Width + 1;
+									rect.X -= image.Width + 1;
 								}
 							}
 

@@ -245,9 +245,9 @@ namespace TalviVel.Windows.Forms
 				// the check box paint again, so an infinite one is left as it is.
 				if (this.Region != null && !this.Region.IsInfinite(pe.Graphics))
 				{
-					Region r = new Region();
-					r.MakeInfinite();
-					Region = r;
+					Region region = new Region();
+					region.MakeInfinite();
+					Region = region;
 				}
 				base.OnPaint (pe);
 			}

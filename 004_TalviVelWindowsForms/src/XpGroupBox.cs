@@ -65,20 +65,20 @@ namespace TalviVel.Windows.Forms
 					// by the format flag and by positioning textBounds manually.
 					sf.Alignment = StringAlignment.Near;
 
-					Rectangle R = ClientRectangle;
+					Rectangle captionArea = ClientRectangle;
 					
 					//Prepare text alignment
-					R.X += 8;
+					captionArea.X += 8;
 					// The caption area is inset 8px on each side, so the measured width is the
 					// client width minus 16.
-					R.Width -= 16;
+					captionArea.Width -= 16;
 
 					if (RightToLeft == RightToLeft.Yes) {
 						sf.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
 					}
 
 					//Calling Measure string with width constraints, don't need exact size
-					SizeF size = pe.Graphics.MeasureString(Text, Font, R.Size, sf);
+					SizeF size = pe.Graphics.MeasureString(Text, Font, captionArea.Size, sf);
 					RectangleF textBounds;
 
 					if (RightToLeft == RightToLeft.No) {
