@@ -465,8 +465,7 @@ namespace TalviVel.Windows.Forms {
 
 	internal enum RESTOREBUTTON_STATES {
 		/// <summary>
-		/// The same names appear in RADIOBUTTON_STATES, so references must be qualified by the enum
-		/// type.
+		/// The RBS_ prefix is shared with RADIOBUTTON_STATES, whose members have other names.
 		/// </summary>
 		RBS_NORMAL = 1,
 		RBS_HOT = 2,
