@@ -62,10 +62,10 @@ namespace TalviVel.Kernel
 		{
 			Random r = m_Random;
 			string output = string.Empty;
-			int upper = (int)m_MaleFirst.Count;
-			output = m_MaleFirst[(int)r.Next(upper)] + " " + m_MaleFirst[(int)r.Next(upper)] + " ";
-			upper = (int)m_Last.Count;
-			output += m_Last[(int)r.Next(upper)];
+			int upper = m_MaleFirst.Count;
+			output = m_MaleFirst[r.Next(upper)] + " " + m_MaleFirst[r.Next(upper)] + " ";
+			upper = m_Last.Count;
+			output += m_Last[r.Next(upper)];
 			r = null;
 			return output;
 		}
@@ -78,10 +78,10 @@ namespace TalviVel.Kernel
 		{
 			Random r = m_Random;
 			string output = string.Empty;
-			int upper = (int)m_FemaleFirst.Count;
-			output = m_FemaleFirst[(int)r.Next(upper)] + " " + m_FemaleFirst[(int)r.Next(upper)] + " ";
-			upper = (int)m_Last.Count;
-			output += m_Last[(int)r.Next(upper)];
+			int upper = m_FemaleFirst.Count;
+			output = m_FemaleFirst[r.Next(upper)] + " " + m_FemaleFirst[r.Next(upper)] + " ";
+			upper = m_Last.Count;
+			output += m_Last[r.Next(upper)];
 			r = null;
 			return output;
 		}
