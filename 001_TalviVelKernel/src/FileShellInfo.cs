@@ -146,7 +146,7 @@ namespace TalviVel.Kernel
             }
             else
             {
-                formattedSize = ((float)(originalSize / 1024f)).ToString("###,###,###,###,##0.0##") + " KB";
+                formattedSize = (originalSize / 1024f).ToString("###,###,###,###,##0.0##") + " KB";
             }
             return formattedSize;
         }
