@@ -314,7 +314,7 @@ namespace TalviVel.Kernel
                 SHGetFileInfoConstants.SHGFI_USEFILEATTRIBUTES;
             if (large)
             {
-                flags |= flags;
+                flags |= SHGetFileInfoConstants.SHGFI_LARGEICON;
             }
             else
             {
