@@ -34,17 +34,17 @@ namespace TalviVel.Kernel
         public event ProgressEventHandler Update
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            add { m_UpdateHandler = (ProgressEventHandler)Delegate.Combine(m_UpdateHandler, value); }
+            add { m_UpdateHandler += value; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            remove { m_UpdateHandler = (ProgressEventHandler)Delegate.Remove(m_UpdateHandler, value); }
+            remove { m_UpdateHandler -= value; }
         }
 
         public event ProgressEventHandler SubUpdate
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            add { m_SubUpdateHandler = (ProgressEventHandler)Delegate.Combine(m_SubUpdateHandler, value); }
+            add { m_SubUpdateHandler += value; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            remove { m_SubUpdateHandler = (ProgressEventHandler)Delegate.Remove(m_SubUpdateHandler, value); }
+            remove { m_SubUpdateHandler -= value; }
         }
 
         public Archive(string userId, byte[] testValue)
