@@ -35,7 +35,7 @@ namespace TalviVel.Kernel
 			m_ExtendedKey = new EngineKey();
 
 			// Generate new id
-			m_DocumentId = this.m_GenerateDocumentId();
+			m_DocumentId = this.GenerateDocumentId();
 		}
 
 		/// <summary>
@@ -275,7 +275,7 @@ namespace TalviVel.Kernel
 		/// Generate a new entry guid
 		/// </summary>
 		/// <returns>The document guid id</returns>
-		private string m_GenerateDocumentId() 
+		private string GenerateDocumentId() 
 		{
 			// Hex encode a new guid
 			return Conversion.ToHex(Guid.NewGuid().ToByteArray());
