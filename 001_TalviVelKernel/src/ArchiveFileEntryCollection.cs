@@ -16,9 +16,9 @@ namespace TalviVel.Kernel
 			get { return (ArchiveFileEntry) base[index]; }
 		}
 
-		public ArchiveFileEntry this[string codeBookName] 
+		public ArchiveFileEntry this[string referenceKey] 
 		{
-			get { return (ArchiveFileEntry) base[codeBookName]; }
+			get { return (ArchiveFileEntry) base[referenceKey]; }
 		}
 
 		public ArchiveFileEntry Value
@@ -44,11 +44,11 @@ namespace TalviVel.Kernel
 			entry = null;
 		}
 		
-		public override void Remove(string codeBookName) 
+		public override void Remove(string referenceKey) 
 		{
 			ArchiveFileEntry entry = null;
 
-			entry = (ArchiveFileEntry) base.PreRemove(codeBookName);
+			entry = (ArchiveFileEntry) base.PreRemove(referenceKey);
 			if (entry != null) 
 			{
 				entry.Dispose();
@@ -70,7 +70,7 @@ namespace TalviVel.Kernel
 
 		public void ReadContent(BinaryReader reader)
 		{
-			ArchiveFileEntry newCodeBook = null;
+			ArchiveFileEntry newEntry = null;
 			int recordCount = 0;
 			int i = 0;
 
@@ -80,9 +80,9 @@ namespace TalviVel.Kernel
 			recordCount = reader.ReadInt32();
 			for (i = 0; i < recordCount; i++) 
 			{
-				newCodeBook = new ArchiveFileEntry();
-				newCodeBook.Load(reader);
-				this.Append(newCodeBook);
+				newEntry = new ArchiveFileEntry();
+				newEntry.Load(reader);
+				this.Append(newEntry);
 			}
 		}
 		#endregion

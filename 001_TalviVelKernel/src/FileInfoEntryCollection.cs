@@ -21,11 +21,11 @@ namespace TalviVel.Kernel
                 return (FileInfoEntry)base[index];
 			}
 		}
-		public FileInfoEntry this[string codeBookName]
+		public FileInfoEntry this[string referenceKey]
 		{
 			get
 			{
-                return (FileInfoEntry)base[codeBookName];
+                return (FileInfoEntry)base[referenceKey];
 			}
 		}
         public new FileInfoEntry Value
@@ -58,11 +58,11 @@ namespace TalviVel.Kernel
             }
             entry = null;
 		}
-		public override void Remove(string codeBookName)
+		public override void Remove(string referenceKey)
 		{
             FileInfoEntry  entry = null;
 
-            entry = (FileInfoEntry)base.PreRemove(codeBookName);
+            entry = (FileInfoEntry)base.PreRemove(referenceKey);
             if (entry != null)
             {
                 entry.Dispose();
