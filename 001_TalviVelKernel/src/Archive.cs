@@ -203,7 +203,7 @@ namespace TalviVel.Kernel
 
         public bool CreateNew(string pathAndFileName, bool aes, bool ai1, bool ai2, bool des, bool tripleDes, bool rc2, bool blowFish, int cycleCount)
         {
-            BinaryWriter w = null;
+            BinaryWriter writer = null;
             bool result = false;
             m_Aes = aes;
             m_Ai1 = ai1;
@@ -230,9 +230,9 @@ namespace TalviVel.Kernel
                 if (File.Exists(pathAndFileName))
                     File.Delete(pathAndFileName);
                 m_File = new FileStream(pathAndFileName, FileMode.CreateNew, FileAccess.Write | FileAccess.Read);
-                w = new BinaryWriter(m_File);
-                WriteHeader(w);
-                w = null;
+                writer = new BinaryWriter(m_File);
+                WriteHeader(writer);
+                writer = null;
                 m_FileName = pathAndFileName;
                 result = true;
             }
@@ -275,19 +275,19 @@ namespace TalviVel.Kernel
 
         public void Save()
         {
-            MemoryStream m = null;
-            BinaryWriter w = null;
+            MemoryStream stream = null;
+            BinaryWriter writer = null;
             byte[] bData = null;
 
-            m = new MemoryStream();
-            w = new BinaryWriter(m);
-            WriteHeader(w);
-            m_Files.WriteContent(w);
-            w.Flush();
-            m.Seek(0, SeekOrigin.Begin);
-            bData = m.ToArray();
-            w.Close();
-            m.Close();
+            stream = new MemoryStream();
+            writer = new BinaryWriter(stream);
+            WriteHeader(writer);
+            m_Files.WriteContent(writer);
+            writer.Flush();
+            stream.Seek(0, SeekOrigin.Begin);
+            bData = stream.ToArray();
+            writer.Close();
+            stream.Close();
             bData = PerformContentEncryption(bData);
 
             m_UserDocument.LastFileTime = DateTime.Now;
@@ -296,22 +296,22 @@ namespace TalviVel.Kernel
             // The new archive is written beside the old one, which is replaced only once the new
             // one is whole.
             m_File = new FileStream(m_FileName + ".new", FileMode.Create, FileAccess.Write);
-            w = new BinaryWriter(m_File);
-            w.Write(m_UserId);
-            w.Write(m_Id);
-            w.Write(m_CycleCount);
-            w.Write(CreateOptionsByte());
-            w.Write(bData.Length);
-            w.Write(bData);
-            w.Close();
+            writer = new BinaryWriter(m_File);
+            writer.Write(m_UserId);
+            writer.Write(m_Id);
+            writer.Write(m_CycleCount);
+            writer.Write(CreateOptionsByte());
+            writer.Write(bData.Length);
+            writer.Write(bData);
+            writer.Close();
             m_File.Close();
             if (File.Exists(m_FileName))
                 File.Delete(m_FileName);
             File.Move(m_FileName + ".new", m_FileName);
             Array.Clear(bData, 0, bData.Length);
             m_File = new FileStream(m_FileName, FileMode.Open, FileAccess.ReadWrite);
-            w = null;
-            m = null;
+            writer = null;
+            stream = null;
             bData = null;
             GC.Collect();
             m_Modified = false;
@@ -334,24 +334,24 @@ namespace TalviVel.Kernel
         public void AppendFile(User currentUser, string fileName)
         {
             FileStream fs = null;
-            BinaryReader r = null;
-            ArchiveFileEntry f = null;
+            BinaryReader reader = null;
+            ArchiveFileEntry entry = null;
 
             try
             {
                 fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                r = new BinaryReader(fs);
-                f = new ArchiveFileEntry();
-                f.ActionDate = DateTime.Now;
-                f.OriginalName = Path.GetFileName(fileName);
-                f.OriginalPath = Path.GetDirectoryName(fileName);
-                f.OriginalSize = fs.Length;
-                f.Update += new ProgressEventHandler(HandleFileUpdate);
-                f.PrepareDataForAppend(fileName);
-                f.Update -= new ProgressEventHandler(HandleFileUpdate);
-                r.Close();
+                reader = new BinaryReader(fs);
+                entry = new ArchiveFileEntry();
+                entry.ActionDate = DateTime.Now;
+                entry.OriginalName = Path.GetFileName(fileName);
+                entry.OriginalPath = Path.GetDirectoryName(fileName);
+                entry.OriginalSize = fs.Length;
+                entry.Update += new ProgressEventHandler(HandleFileUpdate);
+                entry.PrepareDataForAppend(fileName);
+                entry.Update -= new ProgressEventHandler(HandleFileUpdate);
+                reader.Close();
                 fs.Close();
-                m_Files.Append(f);
+                m_Files.Append(entry);
             }
             catch
             {
@@ -360,8 +360,8 @@ namespace TalviVel.Kernel
                 throw;
             }
             m_Modified = true;
-            f = null;
-            r = null;
+            entry = null;
+            reader = null;
             fs = null;
             fileName = null;
         }
@@ -393,10 +393,10 @@ namespace TalviVel.Kernel
 
         public void Load()
         {
-            MemoryStream m = null;
-            BinaryReader r = null;
+            MemoryStream stream = null;
+            BinaryReader reader = null;
             byte opByte;
-            int iLen = 0;
+            int cycleCount = 0;
             byte[] bData = null;
             string sUserId = string.Empty;
             string newDocId = string.Empty;
@@ -408,35 +408,35 @@ namespace TalviVel.Kernel
                 m_File.Close();
             File.Copy(m_FileName, m_FileName + ".bak", true);
             m_File = new FileStream(m_FileName, FileMode.Open, FileAccess.Read);
-            r = new BinaryReader(m_File);
-            sUserId = r.ReadString();
+            reader = new BinaryReader(m_File);
+            sUserId = reader.ReadString();
             PerformUpdate("Validating Archive...", 5);
             if (sUserId == m_UserId)
             {
-                newDocId = r.ReadString();
-                iLen = r.ReadInt32();
-                opByte = r.ReadByte();
+                newDocId = reader.ReadString();
+                cycleCount = reader.ReadInt32();
+                opByte = reader.ReadByte();
                 ParseOptionByte(opByte);
-                m_CycleCount = iLen;
-                cnt = r.ReadInt32();
-                bData = r.ReadBytes(cnt);
+                m_CycleCount = cycleCount;
+                cnt = reader.ReadInt32();
+                bData = reader.ReadBytes(cnt);
                 success = true;
             }
-            r.Close();
+            reader.Close();
             m_File.Close();
             PerformUpdate("Decrypting Archive...", 8);
             if (success)
             {
                 m_File = new FileStream(m_FileName, FileMode.Open, FileAccess.ReadWrite);
-                r = null;
+                reader = null;
                 bData = PerformContentDecryption(bData);
                 m_Id = newDocId;
-                m = new MemoryStream(bData);
-                r = new BinaryReader(m);
-                this.ReadHeader(r);
-                m_Files.ReadContent(r);
-                r.Close();
-                m.Close();
+                stream = new MemoryStream(bData);
+                reader = new BinaryReader(stream);
+                this.ReadHeader(reader);
+                m_Files.ReadContent(reader);
+                reader.Close();
+                stream.Close();
             }
             else
                 File.Copy(this.m_FileName + ".bak", m_FileName, true);
