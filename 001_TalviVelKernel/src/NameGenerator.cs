@@ -60,13 +60,13 @@ namespace TalviVel.Kernel
 		/// <returns>String object.</returns>
 		public string GenerateMaleName()
 		{
-			Random r = m_Random;
+			Random random = m_Random;
 			string output = string.Empty;
 			int upper = m_MaleFirst.Count;
-			output = m_MaleFirst[r.Next(upper)] + " " + m_MaleFirst[r.Next(upper)] + " ";
+			output = m_MaleFirst[random.Next(upper)] + " " + m_MaleFirst[random.Next(upper)] + " ";
 			upper = m_Last.Count;
-			output += m_Last[r.Next(upper)];
-			r = null;
+			output += m_Last[random.Next(upper)];
+			random = null;
 			return output;
 		}
 
@@ -76,13 +76,13 @@ namespace TalviVel.Kernel
 		/// <returns>String object.</returns>
 		public string GenerateFemaleName()
 		{
-			Random r = m_Random;
+			Random random = m_Random;
 			string output = string.Empty;
 			int upper = m_FemaleFirst.Count;
-			output = m_FemaleFirst[r.Next(upper)] + " " + m_FemaleFirst[r.Next(upper)] + " ";
+			output = m_FemaleFirst[random.Next(upper)] + " " + m_FemaleFirst[random.Next(upper)] + " ";
 			upper = m_Last.Count;
-			output += m_Last[r.Next(upper)];
-			r = null;
+			output += m_Last[random.Next(upper)];
+			random = null;
 			return output;
 		}
 	}
