@@ -24,7 +24,7 @@ namespace TalviVel.Kernel
 			int rhsLen = 0;
 			int lhsLen = 0;
 			int bufferLen = 0;
-			int rhsIndex = 0;
+			int bothIndex = 0;
 
 			buffer = LoadFileContent(fileName);
 			if (buffer != null) 
@@ -47,10 +47,10 @@ namespace TalviVel.Kernel
 				// total bits to either is the length of original / 2
 				for (i = 0; i < (lhsLen * 8); i++) 
 				{
-					both[rhsIndex] = lhs[i];
-					both[rhsIndex + 1] = rhs[i];
+					both[bothIndex] = lhs[i];
+					both[bothIndex + 1] = rhs[i];
 
-					rhsIndex += 2;
+					bothIndex += 2;
 				}
 
 				// clear buffer
@@ -98,7 +98,7 @@ namespace TalviVel.Kernel
 			int rhsLen = 0;
 			int lhsLen = 0;
 			int bufferLen = 0;
-			int rhsIndex = 0;
+			int bothIndex = 0;
 
 			// load the file contents
 			buffer = LoadFileContent(fileName);
@@ -118,10 +118,10 @@ namespace TalviVel.Kernel
 				both = new BitArray(buffer);
 				for (i = 0; i < (lhsLen * 8); i++) 
 				{
-					lhs[i] = both[rhsIndex];
-					rhs[i] = both[rhsIndex + 1];
+					lhs[i] = both[bothIndex];
+					rhs[i] = both[bothIndex + 1];
 
-					rhsIndex += 2;
+					bothIndex += 2;
 				}
 
 				// copy the bits back to the arrays
