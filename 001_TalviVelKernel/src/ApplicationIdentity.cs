@@ -641,43 +641,43 @@ namespace TalviVel.Kernel
 		/// </summary>
 		void	CreateEncryptionKeys()
 		{
-			RijndaelManaged			m			=	null;
+			RijndaelManaged			aesEngine	=	null;
 
 			// One RijndaelManaged instance is reused. Each GenerateKey and GenerateIV call
 			// replaces its key and IV with fresh random bytes, so the five pairs are independent.
 			// Their sizes are the defaults: a 256-bit key and a 128-bit block IV.
-			m										=	new RijndaelManaged();
+			aesEngine								=	new RijndaelManaged();
 
-			m.GenerateKey();
-			m.GenerateIV();
-			m_Keys.MasterKey					=	m.Key;
-			m_Keys.MasterIV						=	m.IV;
+			aesEngine.GenerateKey();
+			aesEngine.GenerateIV();
+			m_Keys.MasterKey					=	aesEngine.Key;
+			m_Keys.MasterIV						=	aesEngine.IV;
 
-			m.GenerateKey();
-			m.GenerateIV();
-			m_Keys.KeyEncryptionKey				=	m.Key;
-			m_Keys.KeyEncryptionIV				=	m.IV;
+			aesEngine.GenerateKey();
+			aesEngine.GenerateIV();
+			m_Keys.KeyEncryptionKey				=	aesEngine.Key;
+			m_Keys.KeyEncryptionIV				=	aesEngine.IV;
 
-			m.GenerateKey();
-			m.GenerateIV();
-			m_Keys.PrimaryKey					=	m.Key;
-			m_Keys.PrimaryIV					=	m.IV;
+			aesEngine.GenerateKey();
+			aesEngine.GenerateIV();
+			m_Keys.PrimaryKey					=	aesEngine.Key;
+			m_Keys.PrimaryIV					=	aesEngine.IV;
 
-			m.GenerateKey();
-			m.GenerateIV();
-			m_Keys.SecondaryKey					=	m.Key;
-			m_Keys.SecondaryIV					=	m.IV;
+			aesEngine.GenerateKey();
+			aesEngine.GenerateIV();
+			m_Keys.SecondaryKey					=	aesEngine.Key;
+			m_Keys.SecondaryIV					=	aesEngine.IV;
 
-			m.GenerateKey();
-			m.GenerateIV();
-			m_Keys.TertiaryKey					=	m.Key;
-			m_Keys.TertiaryIV					=	m.IV;
+			aesEngine.GenerateKey();
+			aesEngine.GenerateIV();
+			m_Keys.TertiaryKey					=	aesEngine.Key;
+			m_Keys.TertiaryIV					=	aesEngine.IV;
 
 
 			// Clear releases the algorithm object's own key material once the five pairs have been
 			// copied out.
-			m.Clear();
-			m										=	null;
+			aesEngine.Clear();
+			aesEngine								=	null;
 		}
 		/// <summary>
 		/// 
@@ -707,38 +707,38 @@ namespace TalviVel.Kernel
 			// files fail to parse and Load returns false. The IP list is written as a count
 			// followed by the strings.
 			MemoryStream							data			=	null;
-			BinaryWriter							source			=	null;
+			BinaryWriter							writer			=	null;
 			ProtectedStorageUnit					retVal			=	null;
 
 			data						=	new MemoryStream();
-			source						=	new BinaryWriter(data);
+			writer						=	new BinaryWriter(data);
 
-			source.Write(m_ApplicationId);
-			source.Write(m_Male);
-			source.Write(m_Name);
-			source.Write(m_MachineName);
-			source.Write(m_ApplicationName);
-			source.Write(m_ApplicationVersion);
-            m_DriveList.Save(source);
-			source.Write(m_IpList.Count);
+			writer.Write(m_ApplicationId);
+			writer.Write(m_Male);
+			writer.Write(m_Name);
+			writer.Write(m_MachineName);
+			writer.Write(m_ApplicationName);
+			writer.Write(m_ApplicationVersion);
+            m_DriveList.Save(writer);
+			writer.Write(m_IpList.Count);
 			foreach(string item in m_IpList)
 			{
-				source.Write(item);
+				writer.Write(item);
 			}
-			m_Oem.Save(source);
-			m_Containers.Save(source);
-			m_Setup.Save(source);
-			m_Keys.Save(source);
+			m_Oem.Save(writer);
+			m_Containers.Save(writer);
+			m_Setup.Save(writer);
+			m_Keys.Save(writer);
             // Flush pushes any buffered writer output into the memory stream before ToArray copies
             // it.
-            source.Flush();
+            writer.Flush();
 			data.Seek(0, SeekOrigin.Begin);
 
 			retVal						=	new ProtectedStorageUnit();
 			retVal.StoreData(data.ToArray());
-			source.Close();
+			writer.Close();
 			data.Close();
-			source						=	null;
+			writer						=	null;
 			data						=	null;
 			return retVal;
 		}
@@ -750,36 +750,36 @@ namespace TalviVel.Kernel
 		void	ReadLoadedData(byte[] dataUnit)
 		{
 			MemoryStream						data			=	null;
-			BinaryReader						source			=	null;
+			BinaryReader						reader			=	null;
 			int									count			=	0;
 			
 			data								=	new MemoryStream(dataUnit);
-			source								=	new BinaryReader(data);
+			reader								=	new BinaryReader(data);
 
 			// Reads fields in the same order GetSaveData wrote them.
-			m_ApplicationId						=	source.ReadString();
-			m_Male								=	source.ReadBoolean();
-			m_Name								=	source.ReadString();
-			m_MachineName						=	source.ReadString();
+			m_ApplicationId						=	reader.ReadString();
+			m_Male								=	reader.ReadBoolean();
+			m_Name								=	reader.ReadString();
+			m_MachineName						=	reader.ReadString();
 			// Skips the stored application name and version.
-			source.ReadString();
-			source.ReadString();
-            m_DriveList.Load(source);
+			reader.ReadString();
+			reader.ReadString();
+            m_DriveList.Load(reader);
 
 			// The list is cleared first so that reloading does not append duplicate addresses.
 			m_IpList.Clear();
-			count								=	source.ReadInt32();
+			count								=	reader.ReadInt32();
 			for(int x = 0; x < count; x++)
 			{
-				m_IpList.Add(source.ReadString());
+				m_IpList.Add(reader.ReadString());
 			}
-			m_Oem.Load(source);
-			m_Containers.Load(source);
-			m_Setup.Load(source);
-			m_Keys.Load(source);
-			source.Close();
+			m_Oem.Load(reader);
+			m_Containers.Load(reader);
+			m_Setup.Load(reader);
+			m_Keys.Load(reader);
+			reader.Close();
 			data.Close();
-			source								=	null;
+			reader								=	null;
 			data								=	null;
 		}
         /// <summary>
