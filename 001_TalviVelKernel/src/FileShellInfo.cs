@@ -101,7 +101,7 @@ namespace TalviVel.Kernel
         {
             string             fileExtension = String.Empty;
             string             infoTypeName  = String.Empty;
-            string             infoTemp      = String.Empty;
+            string             infoType      = String.Empty;
             RegistryKey        rootKey       = null;
 
             fileExtension = System.IO.Path.GetExtension(fileName);
@@ -110,12 +110,12 @@ namespace TalviVel.Kernel
             rootKey = Registry.ClassesRoot.OpenSubKey(fileExtension);
             if (rootKey != null)
             {
-                infoTemp = (string)rootKey.GetValue(string.Empty, string.Empty);
+                infoType = (string)rootKey.GetValue(string.Empty, string.Empty);
                 rootKey.Close();
             }
-            if (infoTemp.Length > 0)
+            if (infoType.Length > 0)
             {
-                rootKey = Registry.ClassesRoot.OpenSubKey(infoTemp);
+                rootKey = Registry.ClassesRoot.OpenSubKey(infoType);
                 if (rootKey != null)
                 {
                     infoTypeName = (string)rootKey.GetValue(string.Empty, string.Empty);
@@ -127,7 +127,7 @@ namespace TalviVel.Kernel
                 infoTypeName = "File";
             }
             rootKey = null;
-            infoTemp = null;
+            infoType = null;
             fileExtension = null;
             return infoTypeName;
         }
